@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnumFlags : PropertyAttribute{
+
+	public EnumFlags() {
+
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class InspectorToDecimal : PropertyAttribute {
+
+	public InspectorToDecimal () {
+	
+	}
+}
