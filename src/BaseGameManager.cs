@@ -300,7 +300,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
     /// イベント確認ロック切り替え
     /// </summary>
     /// <param name="islock"></param>
-    public void EventLock(ToolBarType toolbar, bool islock)
+    public void EventLock(ToolBarType toolbar, bool islock = true)
     {
         if (!GetBgObj.IsColl) GetBgObj.IsColl = islock;
         GetUpScreen.IsColl = islock;

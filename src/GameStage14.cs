@@ -144,9 +144,9 @@ public class GameStage14 : BaseGameManager {
                 Session.SetBoolean("スライドアニメ", true);
                 StartCoroutine(IAnimaStart());
 
-            } else { medalbutton.SlideOpen1(); }
+            } else { medalbutton.SlideOpen1(true); }
 
-        } else { medalbutton.SlideOpen1(); }
+        } else { medalbutton.SlideOpen1(false); }
 
     }
 

@@ -130,7 +130,7 @@ public class GameStage24 : BaseGameManager
         else {
             Session.SetBoolean("解錠", true);
             bgtenkey.IsColl = false;
-            tenkey.SetLampActive(TenkeySystemInfo.Success);
+            tenkey.SetLampActive(TenkeySystemInfo.Success, true);
         }
     }
 }

@@ -1,0 +1,90 @@
+using UnityEngine;
+using GameExtention;
+
+/// <summary>
+/// 同じオブジェクトの Camera を扱うカメラの基本
+/// </summary>
+public class BaseCamera : BaseObject
+{
+    Camera GetCamera
+    {
+        get { return GetComponent<Camera>(); }
+    }
+
+    public Vector3 Position
+    {
+        get { return CacheTransform.position; }
+    }
+
+    public Vector3 LocalPosition
+    {
+        get { return CacheTransform.localPosition; }
+        set { CacheTransform.localPosition = value; }
+    }
+
+    public Quaternion LocalRotation
+    {
+        get { return CacheTransform.localRotation; }
+        set { CacheTransform.localRotation = value; }
+    }
+
+    /// <summary>
+    /// 親 (ワールド位置はそのまま)
+    /// </summary>
+    public Transform Parent
+    {
+        get { return CacheTransform.parent; }
+        set { CacheTransform.parent = value; }
+    }
+
+    public float FOV
+    {
+        get { return GetCamera.fieldOfView; }
+        set { GetCamera.fieldOfView = value; }
+    }
+
+    public Vector3 ScreenToWorldPoint(Vector3 position)
+    {
+        return GetCamera.ScreenToWorldPoint(position);
+    }
+
+    public Ray ScreenPointToRay(Vector3 position)
+    {
+        return GetCamera.ScreenPointToRay(position);
+    }
+
+    /// <summary>
+    /// イメージエフェクトの有無
+    /// </summary>
+    public bool IsImageEffect { get; private set; }
+
+    public void ImageEffectSwitch()
+    {
+        IsImageEffect = true;
+    }
+
+    public void ImageEffectDisable()
+    {
+        IsImageEffect = false;
+    }
+
+    /// <summary>
+    /// ブルームの値 (しきい値, 強さ, 広がり)。FxPro は入っていない
+    /// </summary>
+    public Vector3 BloomValue { get; private set; }
+
+    public bool IsFxProUse()
+    {
+        return false;
+    }
+
+    public void SetBloomValue(float threshold, float intensity, float softness)
+    {
+        BloomValue = new Vector3(threshold, intensity, softness);
+    }
+
+    public void BloomValueInit()
+    {
+        BloomValue = Vector3.zero;
+    }
+}
