@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 各テストの前後でホストと保存データを初期化する
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        UnityHost.Reset();
+        ServiceLog.Calls.Clear();
+        PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.json");
+        PlayerPrefs.DeleteAll();
+        Session.AllDelete();
+        CameraFade.IsFadeLock = false;
+    }
+
+    public void Dispose()
+    {
+        UnityHost.Reset();
+    }
+}
