@@ -19,6 +19,14 @@ public static class Session
     }
 
     /// <summary>
+    /// 登録されたキー (状態表示用)
+    /// </summary>
+    public static IEnumerable<string> Keys
+    {
+        get { return booleans.Keys; }
+    }
+
+    /// <summary>
     /// 全消去
     /// </summary>
     public static void AllDelete()
