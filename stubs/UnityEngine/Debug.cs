@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug (to the console) and Application (OpenURL is logged).
+// Stand-in for the Unity engine (UnityEngine): Debug (to the console) and Application (OpenURL is logged to ServiceLog).
 using System;
 
 namespace UnityEngine
@@ -12,6 +12,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+        public static void OpenURL(string url) { ServiceLog.Add("OpenURL " + url); }
     }
 }
