@@ -67,7 +67,8 @@ namespace UnityEngine
         static void LoadNow(string name, LoadSceneMode mode)
         {
             int index = names.IndexOf(name);
-            if (index < 0) throw new ArgumentException("Scene '" + name + "' is not registered with UnityHost");
+            // Unity と同じく、ビルドリストにないシーンはエラーを出して読み込まない
+            if (index < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var s in loaded.ToList()) Unload(s);
