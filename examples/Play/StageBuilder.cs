@@ -135,6 +135,7 @@ public class StageBuilder<T> where T : BaseGameManager
             body.upobjtype = type;
             body.dimensiontype = dimension;
             body.GetCameraData.position = new Vector3(0f, 0f, -25f);   // 3D (z = 25) を見るカメラもアップ置き場に
+            if (dimension == UpObj.DimensionType.Two) body.transform.localPosition = new Vector3(0f, 0f, 30f);   // 2D は 3D の後ろ: 上に出たアイテムがタップを受ける
             upscreen.prefabs.Add(prefab = new UpScreenManager.PrefabObj { upobjtag = tag, body = body.gameObject });
         }
         foreach (var child in children) Place<UpObjEvent>(prefab.body.transform, child);
