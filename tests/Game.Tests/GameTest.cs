@@ -16,6 +16,7 @@ public abstract class GameTest : IDisposable
         PlayerPrefs.DeleteAll();
         Session.AllDelete();
         CameraFade.IsFadeLock = false;
+        CameraFade.Start(CameraFade.Mode.In, 0f).MoveNext();   // 時計が戻るので前のテストのフェードを終わらせる
     }
 
     public void Dispose()
