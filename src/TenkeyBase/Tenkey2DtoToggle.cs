@@ -57,7 +57,7 @@ namespace TenkeyBase
 		public virtual void Init(PushedKeyCheck pushedevent)
 		{
 			SetEvent(pushedevent);
-			var tempcoll2ds = gameObject.GetComponentsInChildren<Collider2D>().ToList();
+			var tempcoll2ds = gameObject.GetComponentsInChildren<Collider2D>(true).ToList();
 			tempcoll2ds.ForEach((temp) => coll2ds.Add(temp));
 
 			if (systemtype == SystemType.Flip)

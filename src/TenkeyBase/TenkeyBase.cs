@@ -66,7 +66,7 @@ namespace TenkeyBase
 		/// <param name="pushedevent">テンキーの入力完了時のデリゲートイベント</param>
 		public virtual void Init(PushedKeyCheck pushedevent = null){
 			SetEvent(pushedevent);
-            var coll = gameObject.GetComponentsInChildren<Collider2D>().ToList();
+            var coll = gameObject.GetComponentsInChildren<Collider2D>(true).ToList();
             coll.ForEach(temp => {
                 coll2ds.Add(temp);
             });
