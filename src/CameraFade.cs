@@ -17,7 +17,6 @@ public static class CameraFade
         Out
     }
 
-    static Mode mode = Mode.In;
     static float begintime;
     static float fadetime;
     static bool ishold;
@@ -30,19 +29,6 @@ public static class CameraFade
     public static bool IsActive
     {
         get { return ishold || (Time.time >= begintime && Time.time < begintime + fadetime); }
-    }
-
-    /// <summary>
-    /// 画面の暗さ 0～1
-    /// </summary>
-    public static float Alpha
-    {
-        get
-        {
-            if (ishold) return 1f;
-            float rate = fadetime > 0f ? Mathf.Clamp01((Time.time - begintime) / fadetime) : 1f;
-            return mode == Mode.Out ? rate : 1f - rate;
-        }
     }
 
     /// <summary>
@@ -78,7 +64,7 @@ public static class CameraFade
     /// </summary>
     public static IEnumerator Start(Mode _mode, float time)
     {
-        Begin(_mode, time);
+        Begin(time);
 
         while (IsActive)
         {
@@ -111,10 +97,9 @@ public static class CameraFade
         yield return Start(Mode.In, time);
     }
 
-    static void Begin(Mode _mode, float time)
+    static void Begin(float time)
     {
         ishold = false;
-        mode = _mode;
         begintime = Time.time;
         fadetime = time;
     }
@@ -127,6 +112,6 @@ public static class CameraFade
 
     static void Release()
     {
-        if (ishold) Begin(Mode.In, holdtime);
+        if (ishold) Begin(holdtime);
     }
 }

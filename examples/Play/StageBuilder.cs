@@ -3,6 +3,7 @@
 //   s.Room("01", "テンキー:OnTenkey");         // 部屋のオブジェクト
 //   s.Up("グラス", "鍵:OnGetDoorKey", "-鍵無し"); // アップ画面 (もうあれば子を足す)
 //   s.Item("ドアの鍵");                        // アイテムのアップ画面 (3D、ジョイスティックで回る)
+//   s.Label(s.Tenkey<Tenkey2D>(10, "エラーランプ", "成功ランプ", "Enter")); // テンキー: キー 0–9 と Enter、ランプ、表示
 // タグの書き方: "タグ" はタップで CommonMethod.OnEvent (そのタグに SetEvent されたもの)、"タグ:Method" はステージの
 // public メソッド、先頭の "-" は最初は非表示。オブジェクトの名前はタグ。置き場所は親ごとに 4 列のマス目で、
 // タグが先に置いたもののかっこの前の名前で始まるなら同じマスに重ねる (後のものが手前で、タップを受ける)。
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EscapeSystem;
 using GameExtention;
+using TenkeyBase;
 using UnityEngine;
 
 public class StageBuilder<T> where T : BaseGameManager
@@ -161,5 +163,69 @@ public class StageBuilder<T> where T : BaseGameManager
         var down = (List<EventDelegate>)typeof(E).GetField("downevent").GetValue(ev);
         down.Add(parts.Length > 1 ? new EventDelegate(Stage, parts[1]) : new EventDelegate(common, "OnEvent", ev));
         return ev;
+    }
+
+    // テンキー (StageNN.cs の Build が使う)
+
+    /// <summary>アップ画面の中のタップできる子 (絵付き、名前 = タグ、親の手前)</summary>
+    public UpObjEvent Key(Transform parent, string name, float x, float y)
+    {
+        var sprite = Scenes.Add<UI2DSprite>(parent, name, new Vector3(x, y, -0.5f));
+        sprite.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 1f);
+        var key = sprite.gameObject.AddComponent<UpObjEvent>();
+        key.eventtag = name;
+        return key;
+    }
+
+    /// <summary>
+    /// アップ画面 "テンキー" に pad (P)、ランプ (エラー、成功の名前: 消えている)、4 列のキーを置く。キー "0"… (count 個) は押すと
+    /// pad.OnTenKey(キーの絵) (Tenkey2DtoToggle なら絵を 2 つ渡す)、後の others は "Clear" なら pad.OnClearKey、ほか (Enter, OK) は pad.OnEnterKey
+    /// </summary>
+    public P Tenkey<P>(int count, string error, string success, params string[] others) where P : MonoBehaviour
+    {
+        var up = Up("テンキー").transform;
+        var pad = up.gameObject.AddComponent<P>();
+        bool toggle = pad is Tenkey2DtoToggle;
+        Scenes.Set(pad, toggle ? "tenkeyinfos" : "tenkeysysteminfo", Lamps(up, error, success));
+        var names = Enumerable.Range(0, count).Select(i => i.ToString()).Concat(others).ToList();
+        for (int i = 0; i < names.Count; i++)
+        {
+            var key = Key(up, names[i], -2.7f + 1.8f * (i % 4), -1f - 1.2f * (i / 4));
+            var sprite = key.GetComponent<UI2DSprite>();
+            key.downevent.Add(i >= count ? new EventDelegate(pad, names[i] == "Clear" ? "OnClearKey" : "OnEnterKey")
+                : toggle ? new EventDelegate(pad, "OnTenKey", sprite, sprite) : new EventDelegate(pad, "OnTenKey", sprite));
+        }
+        return pad;
+    }
+
+    /// <summary>ランプ (消えている)。テンキーには エラー、成功 の順</summary>
+    public List<GameObject> Lamps(Transform up, params string[] names)
+    {
+        var lamps = names.Select(name => Scenes.Obj(up, name)).ToList();
+        lamps.ForEach(lamp => lamp.SetActive(false));
+        return lamps;
+    }
+
+    /// <summary>数字 0–(count-1) の絵</summary>
+    public List<Sprite> Digits(int count)
+    {
+        return Enumerable.Range(0, count).Select(i => new Sprite { name = i.ToString() }).ToList();
+    }
+
+    /// <summary>押した数字を並べるラベル "表示" (Tenkey2D, St20_Tenkey: 4 桁)</summary>
+    public void Label(MonoBehaviour pad)
+    {
+        Scenes.Set(pad, "display_label", Scenes.Add<UILabel>(pad.transform, "表示", new Vector3(0f, 3f)));
+        Scenes.Set(pad, "labels", Enumerable.Range(0, 10).Select(i => i.ToString()).ToList());
+        Scenes.Set(pad, "displaycount", 4);
+    }
+
+    /// <summary>押した数字の絵を並べる "表示" (Tenkey2DtoSprite, St21_Tenkey: 4 桁の絵 "桁0"…)</summary>
+    public void Display(MonoBehaviour pad)
+    {
+        var display = Scenes.Obj(pad.transform, "表示", new Vector3(0f, 3f)).transform;
+        for (int i = 0; i < 4; i++) Scenes.Add<UI2DSprite>(display, "桁" + i);
+        Scenes.Set(pad, "display", display);
+        Scenes.Set(pad, "sprites", Digits(10));
     }
 }

@@ -37,8 +37,5 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return UnityHost.StartCoroutine(this, routine); }
-        public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(r => r == routine); }
-        public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(r => r.routine == routine); }
-        public void StopAllCoroutines() { UnityHost.StopCoroutines(r => r.owner == this); }
     }
 }

@@ -12,30 +12,13 @@ using Object = UnityEngine.Object;
 // ステージの中の仕組み (DESIGN の 5–11) を Stage01 のシーンでプレイヤーと同じくタップで動かす
 public class FrameworkTests : GameTest
 {
-    BaseGameManager m;
-    UpScreenManager Up { get { return m.GetUpScreen; } }
-
-    void Start(Action<string> after = null)
-    {
-        Scenes.Register(after);
-        UnityHost.Load("Stage01");
-        UnityHost.Run(2f);
-        m = Singleton<BaseGameManager>.Instance;
-    }
-
     // 表示中のアップ画面 (無ければ "-")
-    string Open { get { return Up.IsUp ? Up.GetUpScreenName : "-"; } }
+    static string Open { get { return M.GetUpScreen.IsUp ? M.GetUpScreen.GetUpScreenName : "-"; } }
 
-    bool Shown(string upobjtag) { return Up.GetUpObj(upobjtag).IsActive; }
-
-    bool Part(string upobjtag, string eventtag) { return Up.GetUpObjEvent(upobjtag, eventtag).IsActive; }
-
-    static void Tap(params string[] names) { foreach (var name in names) Assert.True(Program.Tap(name), name); }
+    static bool UpShown(string upobjtag) { return M.GetUpScreen.GetUpObj(upobjtag).IsActive; }
 
     // 右の矢印で視点を合わせる
-    void View(string view) { while (m.GetBgObj.GetBgName != view) Tap("RightArrow"); }
-
-    void CloseAll() { while (Up.IsUp) Tap("UpClose"); }
+    static void View(string view) { while (M.GetBgObj.GetBgName != view) Tap("RightArrow"); }
 
     static string Slot(int n) { var s = Object.FindObjectsOfType<UI2DSprite>().First(x => x.name == "Slot" + n).sprite2D; return s != null ? s.name : null; }
 
@@ -47,18 +30,18 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Arrows_LoopThroughTheViews_BgMoveReachesTheDoorsHalfOpenWait()
     {
-        Start();
-        var door = m.GetBgObj.GetBgObjEvent("01", "脱出ドア");
+        Start("Stage01");
+        var door = M.GetBgObj.GetBgObjEvent("01", "脱出ドア");
         var probe = door.gameObject.AddComponent<Probe>();
         door.GetComponent<Animator>().SetState("半開き(待機)", 0.1f, new AnimationEvent { functionName = "Hit" });
-        m.GetComponent<ObjReferenceGroup>().GetEscapeDoor.SetHalfOpen(null);
+        M.GetComponent<ObjReferenceGroup>().GetEscapeDoor.SetHalfOpen(null);
         UnityHost.Run(1f);
 
         var views = new List<string>();
         foreach (var arrow in new[] { "RightArrow", "RightArrow", "RightArrow", "RightArrow", "LeftArrow" })
         {
             Tap(arrow);
-            views.Add(m.GetBgObj.GetBgName);
+            views.Add(M.GetBgObj.GetBgName);
         }
         Assert.Equal(new[] { "02", "03", "04", "01", "04" }, views);
         Assert.Equal(1, probe.hits);   // 01 に戻った時だけ半開きで待つ
@@ -67,24 +50,24 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Arrows_InSelectMode_StopAtTheEnds_AlsoAfterACloseUp()
     {
-        Start(name => { if (name == "UI") Scenes.Set(Object.FindObjectOfType<UIToolBar>(), "arrowactiontype", ArrowActionType.Select); });
+        Start("Stage01", name => { if (name == "UI") Scenes.Set(Object.FindObjectOfType<UIToolBar>(), "arrowactiontype", ArrowActionType.Select); });
         Assert.False(Program.Tap("LeftArrow"));
         Tap("RightArrow", "RightArrow", "RightArrow");
-        Assert.Equal("04", m.GetBgObj.GetBgName);
+        Assert.Equal("04", M.GetBgObj.GetBgName);
         Assert.False(Program.Tap("RightArrow"));
         Tap("ベッド");
         CloseAll();
         Assert.False(Program.Tap("RightArrow"));
         Tap("LeftArrow");
-        Assert.Equal("03", m.GetBgObj.GetBgName);
+        Assert.Equal("03", M.GetBgObj.GetBgName);
         Tap("RightArrow");
-        Assert.Equal("04", m.GetBgObj.GetBgName);
+        Assert.Equal("04", M.GetBgObj.GetBgName);
     }
 
     [Fact]
     public void TappingFurniture_OpensItsCloseUps()
     {
-        Start();
+        Start("Stage01");
         foreach (var path in new[] {
             "01 白い棚 白い棚の引き出し(開ける) 白い棚の引き出し(俯瞰)", "02 冷蔵庫", "02 カウンター カウンターの椅子",
             "02 カウンター カウンターの棚", "02 カウンター カウンターのシンク カウンターのシンク(俯瞰)", "02 カウンター カウンターのIH",
@@ -97,7 +80,7 @@ public class FrameworkTests : GameTest
             {
                 Tap(tap);
                 Assert.Equal(tap, Open);
-                Assert.True(Shown(tap));
+                Assert.True(UpShown(tap));
             }
             CloseAll();
         }
@@ -106,75 +89,75 @@ public class FrameworkTests : GameTest
     [Fact]
     public void FurnitureParts_FreezerDoorsSofaAndBedCushions()
     {
-        Start();
+        Start("Stage01");
         View("02");
         Tap("冷蔵庫", "冷蔵庫の上扉(開ける)");
-        Assert.False(Part("冷蔵庫", "冷蔵庫の上扉"));
-        Assert.True(Part("冷蔵庫", "冷蔵庫の上扉(開いてる状態)"));
+        Assert.False(Shown("冷蔵庫", "冷蔵庫の上扉"));
+        Assert.True(Shown("冷蔵庫", "冷蔵庫の上扉(開いてる状態)"));
         Tap("冷蔵庫の下扉(開ける)");   // 両方開くと両開きの絵
-        Assert.True(Part("冷蔵庫", "冷蔵庫の扉(両開き状態)"));
-        Assert.False(Part("冷蔵庫", "冷蔵庫の上扉(開いてる状態)"));
-        Assert.False(Part("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
+        Assert.True(Shown("冷蔵庫", "冷蔵庫の扉(両開き状態)"));
+        Assert.False(Shown("冷蔵庫", "冷蔵庫の上扉(開いてる状態)"));
+        Assert.False(Shown("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
         Tap("冷蔵庫の上扉(開ける)");   // 上を閉じると下だけ開いている
-        Assert.True(Part("冷蔵庫", "冷蔵庫の上扉"));
-        Assert.True(Part("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
-        Assert.False(Part("冷蔵庫", "冷蔵庫の扉(両開き状態)"));
+        Assert.True(Shown("冷蔵庫", "冷蔵庫の上扉"));
+        Assert.True(Shown("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
+        Assert.False(Shown("冷蔵庫", "冷蔵庫の扉(両開き状態)"));
         CloseAll();
         Tap("冷蔵庫");                  // 開き直すと扉は閉じた絵
-        Assert.True(Part("冷蔵庫", "冷蔵庫の下扉"));
-        Assert.False(Part("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
+        Assert.True(Shown("冷蔵庫", "冷蔵庫の下扉"));
+        Assert.False(Shown("冷蔵庫", "冷蔵庫の下扉(開いてる状態)"));
         CloseAll();
 
         View("03");
         Tap("ソファ", "ソファのクッション");
-        Assert.False(Part("ソファ", "ソファのクッション"));
-        Assert.True(Part("ソファ", "クッション(移動した状態)"));
+        Assert.False(Shown("ソファ", "ソファのクッション"));
+        Assert.True(Shown("ソファ", "クッション(移動した状態)"));
         CloseAll();
 
         View("04");
         Tap("ベッド", "ベッドのクッション");
-        Assert.True(Part("ベッド", "クッション(上げる)"));
-        Assert.False(Up.GetUpObjEvent("ベッド", "ベッドのクッション").IsColl);
+        Assert.True(Shown("ベッド", "クッション(上げる)"));
+        Assert.False(Up("ベッド", "ベッドのクッション").IsColl);
         Tap("ベッドの下");              // 別のアップに行くとクッションは戻る
-        Assert.False(Part("ベッド", "クッション(上げる)"));
-        Assert.True(Up.GetUpObjEvent("ベッド", "ベッドのクッション").IsColl);
+        Assert.False(Shown("ベッド", "クッション(上げる)"));
+        Assert.True(Up("ベッド", "ベッドのクッション").IsColl);
     }
 
     [Fact]
     public void CloseUps_StackCloseInOrder_SelectShowAndRemove()
     {
-        Start();
+        Start("Stage01");
         View("03");
         Tap("絵画", "中央の絵画", "中央の絵画の裏");
-        Assert.False(Shown("絵画"));
-        Assert.False(Shown("中央の絵画"));
+        Assert.False(UpShown("絵画"));
+        Assert.False(UpShown("中央の絵画"));
         Tap("UpClose");
         Assert.Equal("中央の絵画", Open);
         Tap("UpClose");
         Assert.Equal("絵画", Open);
         Tap("UpClose");
         Assert.Equal("-", Open);
-        Assert.False(Shown("絵画"));
+        Assert.False(UpShown("絵画"));
 
         // SelectShow: 重なりの中の一つに戻り、上のものは捨てる
         Tap("絵画", "中央の絵画", "中央の絵画の裏");
-        Up.SelectShow("絵画");
+        M.GetUpScreen.SelectShow("絵画");
         Assert.Equal("絵画", Open);
-        Assert.False(Shown("中央の絵画の裏"));
+        Assert.False(UpShown("中央の絵画の裏"));
         Tap("UpClose");
         Assert.Equal("-", Open);
 
         // RemoveUpObj: 下のものを重なりから外す。閉じると戻らず全部閉じる
         Tap("絵画", "左の絵画");
-        Up.RemoveUpObj("絵画");
+        M.GetUpScreen.RemoveUpObj("絵画");
         Tap("UpClose");
         Assert.Equal("-", Open);
 
         // 重なりに無いタグの SelectShow は全部閉じる
         Tap("絵画", "右の絵画");
-        Up.SelectShow("TV");
+        M.GetUpScreen.SelectShow("TV");
         Assert.Equal("-", Open);
-        Assert.False(Shown("右の絵画"));
+        Assert.False(UpShown("右の絵画"));
         Tap("ソファ");                  // 部屋のタップが戻る
         Assert.Equal("ソファ", Open);
     }
@@ -182,20 +165,20 @@ public class FrameworkTests : GameTest
     [Fact]
     public void TapLocks_CloseUpBlocksTheRoom_EventLockBlocksBoth()
     {
-        Start();
-        m.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");
+        Start("Stage01");
+        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");
         View("03");
         Tap("TV", "ソファ");            // ソファはアップの下: 届かない
         Assert.Equal("TV", Open);
         CloseAll();
 
         Tap("絵画");
-        m.EventLock(ToolBarType.All);
+        M.EventLock(ToolBarType.All);
         Tap("左の絵画", "Slot1");
         Assert.Equal("絵画", Open);
         Assert.False(Selected("ドアの鍵"));
         Assert.False(Program.Tap("UpClose"));
-        m.EventLock(ToolBarType.All, false);
+        M.EventLock(ToolBarType.All, false);
         Tap("左の絵画");
         Assert.Equal("左の絵画", Open);
         CloseAll();
@@ -206,7 +189,7 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Items_GetSelectShowUseAndDeselect()
     {
-        Start();
+        Start("Stage01");
         View("02");
         Tap("カウンター", "グラス(鍵入り)", "鍵");   // 鍵は取ると選ばれてアップが出る
         Assert.Equal("ドアの鍵", Open);
@@ -220,35 +203,35 @@ public class FrameworkTests : GameTest
         Assert.Equal("-", Open);
         Tap("Slot1");
         Assert.Equal("ドアの鍵", Open);
-        m.GetItem.ItemUsedToFrame("ドアの鍵");
+        M.GetItem.ItemUsedToFrame("ドアの鍵");
         Assert.False(Selected("ドアの鍵"));
         Assert.Equal("St1_Item_Key", Slot(1));
-        m.GetItem.ItemTexChange("St1_Item_Key2", "ドアの鍵");
+        M.GetItem.ItemTexChange("St1_Item_Key2", "ドアの鍵");
         Assert.Equal("St1_Item_Key2", Slot(1));
-        m.GetItem.ItemUsed("ドアの鍵");
-        Assert.Empty(m.GetItem.Items);
+        M.GetItem.ItemUsed("ドアの鍵");
+        Assert.Empty(M.GetItem.Items);
         Assert.Null(Slot(1));
     }
 
     [Fact]
     public void ItemSlots_SelectOneAtATime_IgnoreEmptyAndLockedTaps()
     {
-        Start();
-        m.GetItem.ItemGet("A", "ドアの鍵");
-        m.GetItem.ItemGet("B", "グラス");
-        m.GetItem.ItemGet("A2", "ドアの鍵");   // 持っているものは絵だけ変わる
-        Assert.Equal(new[] { "ドアの鍵", "グラス" }, m.GetItem.Items.Select(i => i.UpObjTag));
+        Start("Stage01");
+        M.GetItem.ItemGet("A", "ドアの鍵");
+        M.GetItem.ItemGet("B", "グラス");
+        M.GetItem.ItemGet("A2", "ドアの鍵");   // 持っているものは絵だけ変わる
+        Assert.Equal(new[] { "ドアの鍵", "グラス" }, M.GetItem.Items.Select(i => i.UpObjTag));
         Assert.Equal("A2", Slot(1));
 
         Tap("Slot1", "Slot2", "Slot3");
         Assert.False(Selected("ドアの鍵"));
         Assert.True(Selected("グラス"));
         Assert.Equal("-", Open);
-        m.GetItem.IsItemColl(false);
+        M.GetItem.IsItemColl(false);
         Tap("Slot2", "Slot1");
         Assert.Equal("-", Open);
         Assert.False(Selected("ドアの鍵"));
-        m.GetItem.IsItemColl(true);
+        M.GetItem.IsItemColl(true);
         Tap("Slot2");
         Assert.Equal("グラス", Open);
     }
@@ -269,13 +252,13 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Joystick_RotatesTheItemCloseUpOnItsAxes()
     {
-        Start();
-        var stick = m.GetUIManager.ToolBar.Bottombar.JoyStick;
-        m.GetItem.ItemGet("St1_Item_Key", "ドアの鍵", true);
+        Start("Stage01");
+        var stick = M.GetUIManager.ToolBar.Bottombar.JoyStick;
+        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵", true);
         Assert.False(stick.IsActive);
         Tap("Slot1");
         Assert.True(stick.IsActive);
-        var key = Up.GetUpObj("ドアの鍵");
+        var key = M.GetUpScreen.GetUpObj("ドアの鍵");
         Drag(stick, new Vector2(200f, 200f), 5);
         var e = key.LocalRotation.eulerAngles;
         Assert.InRange(e.x, 20f, 22f);   // 上下は X 軸のまわり (5 × 6° × sin45°)
@@ -296,9 +279,9 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Menu_OpensBlockingTaps_ShowsThisStagesHintAndAnswer_Closes()
     {
-        Start();
+        Start("Stage01");
         var texts = File.ReadLines(Path.Combine(AppContext.BaseDirectory, "Resources", "HintText.txt")).First(l => l.StartsWith("01\t")).Split('\t');
-        var menu = m.GetUIManager.GetMenu;
+        var menu = M.GetUIManager.GetMenu;
         Tap("Home");
         Assert.True(menu.IsActive);
         Assert.False(Program.Tap("RightArrow"));
@@ -323,7 +306,7 @@ public class FrameworkTests : GameTest
     [InlineData("Select", "Select")]
     public void MenuAndTopBar_LoadTheirScenes(string taps, string scene)
     {
-        Start();
+        Start("Stage01");
         Tap(taps.Split(' '));
         UnityHost.Run(2f);
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
@@ -332,24 +315,24 @@ public class FrameworkTests : GameTest
     [Fact]
     public void Door_DoesNothingWithoutTheSelectedKey_OpensToTheClearScreenWithIt()
     {
-        Start();
-        var clear = m.GetUIManager.GetStageClear;
+        Start("Stage01");
+        var clear = M.GetUIManager.GetStageClear;
         Tap("脱出ドア");
-        m.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");   // 持っているだけで選んでいない
+        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");   // 持っているだけで選んでいない
         Tap("脱出ドア");
         UnityHost.Run(2f);
         Assert.False(clear.IsClear);
-        Assert.Single(m.GetItem.Items);
-        Assert.True(Program.Tap("RightArrow"));
+        Assert.Single(M.GetItem.Items);
+        Tap("RightArrow");
         Tap("LeftArrow");
 
         Tap("Slot1", "脱出ドア");
-        Assert.Empty(m.GetItem.Items);
+        Assert.Empty(M.GetItem.Items);
         Assert.False(Program.Tap("RightArrow"));   // 開く間はツールバーが消える
         Assert.False(clear.IsClear);
         UnityHost.Run(1f);
         Assert.True(clear.IsClear);
-        Assert.Equal("ステージクリア", m.GetBgObj.GetBgName);
+        Assert.Equal("ステージクリア", M.GetBgObj.GetBgName);
         Assert.Equal(1, PlayerPrefs.GetInt("ステージ2_解放"));
         Assert.Equal(1, PlayerPrefs.GetInt("ステージ1_クリア"));
         Assert.Contains("ActTransmission.LogToServer clearstage=1", ServiceLog.Calls);
@@ -362,21 +345,21 @@ public class FrameworkTests : GameTest
     [InlineData("Next", null)]
     public void ClearScreenButtons_LoadTheirScene(string button, string scene)
     {
-        Start();
+        Start("Stage01");
         scene = scene ?? SceneMerge.NextStageSceneName();
-        m.GetItem.ItemGet("St1_Item_Key", "ドアの鍵", true);
+        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵", true);
         Tap("脱出ドア");
         UnityHost.Run(2f);
         Tap(button);
         UnityHost.Run(2f);
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
-        if (scene == "Stage01") Assert.False(Singleton<BaseGameManager>.Instance.GetUIManager.GetStageClear.IsClear);
+        if (scene == "Stage01") Assert.False(M.GetUIManager.GetStageClear.IsClear);
     }
 
     [Fact]
     public void PauseResume_ShowsTheFullScreenAd_BannersSwitchWithCloseUps()
     {
-        Start(name => { if (name == "Stage01") new GameObject("AdManager").AddComponent<AdManager>(); });
+        Start("Stage01", name => { if (name == "Stage01") new GameObject("AdManager").AddComponent<AdManager>(); });
         ServiceLog.Calls.Clear();
         UnityHost.Pause(false);         // 止まっていないのに再開: 何もしない
         UnityHost.Pause(true);

@@ -15,7 +15,7 @@ public class PlayTests : GameTest
             Program.Run(input, output);
 
         Assert.Equal("Stage01", SceneManager.GetActiveScene().name);
-        Assert.True(Singleton<BaseGameManager>.Instance.GetUIManager.GetStageClear.IsClear);
+        Assert.True(M.GetUIManager.GetStageClear.IsClear);
         Assert.Equal(1, PlayerPrefs.GetInt("ステージ2_解放"));
         Assert.Equal(1, PlayerPrefs.GetInt("ステージ1_クリア"));
         Assert.Contains("clear: shown", output.ToString());
@@ -25,16 +25,13 @@ public class PlayTests : GameTest
     [Fact]
     public void Stage01Starts()
     {
-        Scenes.Register();
         CameraFade.IsFadeLock = true;   // 前のシーンからのフェードの途中
-        UnityHost.Load("Stage01");
-        UnityHost.Run(2f);
+        Start("Stage01");
 
-        var manager = Singleton<BaseGameManager>.Instance;
-        var toolbar = manager.GetUIManager.ToolBar;
-        Assert.True(manager.IsInit);
+        var toolbar = M.GetUIManager.ToolBar;
+        Assert.True(M.IsInit);
         Assert.True(SceneMerge.GetScene("UI").isLoaded);
-        Assert.Equal("01", manager.GetBgObj.GetBgName);
+        Assert.Equal("01", M.GetBgObj.GetBgName);
         Assert.False(CameraFade.IsFadeLock);
         Assert.False(CameraFade.IsActive);
         Assert.True(toolbar.Bottombar.IsActive);

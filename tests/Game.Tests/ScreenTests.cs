@@ -38,10 +38,10 @@ public class ScreenTests : GameTest
         Assert.True(title.activeSelf);
         Assert.Contains("ActTransmission.LogToServer device_type=APILevel0", ServiceLog.Calls);
 
-        Assert.True(Program.Tap("Start"));
+        Tap("Start");
         UnityHost.Run(3f);
         Assert.Equal("Stage01", SceneManager.GetActiveScene().name);
-        Assert.True(Singleton<BaseGameManager>.Instance.IsInit);
+        Assert.True(M.IsInit);
     }
 
     [Fact]
@@ -77,7 +77,7 @@ public class ScreenTests : GameTest
             Assert.Equal(new Vector3(i % 4 * 150f, -(i / 4) * 150f), level.transform.localPosition);
         }
 
-        Assert.True(Program.Tap("Home"));
+        Tap("Home");
         Assert.All(levels, l => Assert.False(l.IsColl2D));
         UnityHost.Run(2f);
         Assert.Equal(new[] { "Select", "Home" }, loads);
@@ -88,12 +88,12 @@ public class ScreenTests : GameTest
     {
         PlayerPrefs.SetString("reviewurl", "https://example.com/review");
         Open("Result");
-        Assert.True(Program.Tap("Review"));
+        Tap("Review");
         Assert.Equal((int)ReviewType.Review, PlayerPrefs.GetInt("レビュー"));
         Assert.Contains("OpenURL https://example.com/review", ServiceLog.Calls);
         Assert.False(Program.Tap("NotReview"));
 
-        Assert.True(Program.Tap("Select"));
+        Tap("Select");
         UnityHost.Run(2f);
         Assert.Equal(new[] { "Result", "Select" }, loads);
     }
@@ -102,7 +102,7 @@ public class ScreenTests : GameTest
     public void ResultNotReviewSavesAndGoesHome()
     {
         Open("Result");
-        Assert.True(Program.Tap("NotReview"));
+        Tap("NotReview");
         UnityHost.Run(2f);
         Assert.Equal((int)ReviewType.NotReview, PlayerPrefs.GetInt("レビュー"));
         Assert.Equal(new[] { "Result", "Home" }, loads);

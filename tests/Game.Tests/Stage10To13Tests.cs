@@ -1,26 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 // ステージ 10–13 を始めからクリア画面まで、プレイヤーと同じタップで遊ぶ (間違いを一つ含む)
 public class Stage10To13Tests : GameTest
 {
-    BaseGameManager manager;
-
-    void Start(string stage)
-    {
-        Scenes.Register();
-        UnityHost.Load(stage);
-        UnityHost.Run(2f);
-        manager = Singleton<BaseGameManager>.Instance;
-    }
-
-    static void Tap(params string[] names)
-    {
-        foreach (var name in names) Assert.True(Program.Tap(name), name);
-    }
-
     // キーを一つずつ (一文字が一つのキーの名前)
     static void Press(string keys)
     {
@@ -28,27 +12,9 @@ public class Stage10To13Tests : GameTest
     }
 
     // 持っているアイテムの枠をタップ
-    void Slot(string item)
+    static void Slot(string item)
     {
-        Tap("Slot" + (manager.GetItem.Items.FindIndex(i => i.UpObjTag == item) + 1));
-    }
-
-    void CloseAll()
-    {
-        while (manager.GetUpScreen.IsUp) Tap("UpClose");
-    }
-
-    static bool Shown(string name)
-    {
-        return Object.FindObjectsOfType<Transform>().Any(t => t.name == name);
-    }
-
-    void Escape(int stage)
-    {
-        Tap("脱出ドア");
-        UnityHost.Run(2f);
-        Assert.True(manager.GetUIManager.GetStageClear.IsClear);
-        Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_解放"));
+        Tap("Slot" + (M.GetItem.Items.FindIndex(i => i.UpObjTag == item) + 1));
     }
 
     [Fact]
@@ -64,7 +30,7 @@ public class Stage10To13Tests : GameTest
         Tap("RightArrow", "ベッド", "ベッドの下");
         Slot("スティック(アイテム)");
         Tap("ブロック(明)");
-        Assert.Equal(new[] { "ブロック(アイテム)" }, manager.GetItem.Items.Select(i => i.UpObjTag));
+        Assert.Equal(new[] { "ブロック(アイテム)" }, M.GetItem.Items.Select(i => i.UpObjTag));
         CloseAll();
 
         // 押し方を合わせる前のブロックは差し込めない
@@ -73,13 +39,12 @@ public class Stage10To13Tests : GameTest
         Tap("ブロック(無し)");
         Assert.False(Shown("ブロック(有り)"));
         Slot("ブロック(アイテム)");
-        Assert.Equal("ブロック(アイテム)", manager.GetUpScreen.GetUpScreenName);
+        Assert.Equal("ブロック(アイテム)", M.GetUpScreen.GetUpScreenName);
         Press("035");
         Tap("UpClose", "ブロック(無し)");
         Assert.True(Shown("ブロック(有り)"));
         Assert.True(Shown("成功ランプ"));
-        Assert.Empty(manager.GetItem.Items);
-        CloseAll();
+        Assert.Empty(M.GetItem.Items);
         Escape(10);
     }
 
@@ -111,7 +76,7 @@ public class Stage10To13Tests : GameTest
         UnityHost.Run(2f);
         Tap("中身(空)");
         Assert.True(Shown("番号0810"));
-        Assert.Empty(manager.GetItem.Items);
+        Assert.Empty(M.GetItem.Items);
         CloseAll();
 
         // 3 桁で Enter: エラーランプが少し点く。残りの 0 を足すと開く
@@ -124,7 +89,6 @@ public class Stage10To13Tests : GameTest
         Press("0");
         Tap("Enter");
         Assert.True(Shown("成功ランプ"));
-        CloseAll();
         Escape(11);
     }
 
@@ -196,7 +160,7 @@ public class Stage10To13Tests : GameTest
         Slot("はさみ左(アイテム)");
         Slot("はさみ右(アイテム)");
         Tap("はさみ左");
-        Assert.Equal("はさみ(アイテム)", manager.GetUpScreen.GetUpScreenName);
+        Assert.Equal("はさみ(アイテム)", M.GetUpScreen.GetUpScreenName);
         CloseAll();
         Slot("はさみ(アイテム)");
         Tap("ドアの鍵");

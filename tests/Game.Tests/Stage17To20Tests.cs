@@ -5,37 +5,6 @@ using Xunit;
 // ステージ 17–20 を始めからクリア画面まで、プレイヤーと同じタップで遊ぶ (間違いの手を一つずつ)
 public class Stage17To20Tests : GameTest
 {
-    static BaseGameManager M { get { return Singleton<BaseGameManager>.Instance; } }
-
-    static void Start(string stage)
-    {
-        Scenes.Register();
-        UnityHost.Load(stage);
-        UnityHost.Run(2f);
-    }
-
-    static void Tap(params string[] names)
-    {
-        foreach (var name in names) Assert.True(Program.Tap(name), name);
-    }
-
-    static void CloseAll()
-    {
-        while (M.GetUpScreen.IsUp) Tap("UpClose");
-    }
-
-    static bool Shown(string up, string tag) { return M.GetUpScreen.GetUpObjEvent(up, tag).IsActive; }
-
-    // 視点 01 で脱出ドアをタップ → クリア画面、次のステージの解放
-    static void Escape(int stage)
-    {
-        CloseAll();
-        Tap("脱出ドア");
-        UnityHost.Run(2f);
-        Assert.True(M.GetUIManager.GetStageClear.IsClear);
-        Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + (stage + 1) + "_解放"));
-    }
-
     [Fact]
     public void Stage17_VacuumSucksUpBothKeys()
     {
@@ -59,8 +28,6 @@ public class Stage17To20Tests : GameTest
         Escape(17);
     }
 
-    static bool Lamp(string name) { return M.GetUpScreen.GetUpObj("テンキー").transform.Find(name).gameObject.activeSelf; }
-
     [Fact]
     public void Stage18_BallRollsOverTime_KeypadOpensDoor()
     {
@@ -78,18 +45,18 @@ public class Stage17To20Tests : GameTest
         CloseAll();
         Tap("RightArrow", "RightArrow", "Slot1", "カップ(ボール無し)");
         var bottombar = M.GetUIManager.ToolBar.Bottombar;
-        Assert.True(M.GetBgObj.GetBgObjEvent("02", "カップ(ボール有り)").IsActive);
+        Assert.True(Bg("02", "カップ(ボール有り)").IsActive);
         Assert.False(bottombar.IsActive);   // 玉が転がる間は操作できない
         UnityHost.Run(7f);
         Assert.False(M.GetItem.Items.Any());
         UnityHost.Run(1f);
         Assert.True(bottombar.IsActive);
-        Assert.True(M.GetBgObj.GetBgObjEvent("02", "カップ(ボール無し)").IsActive);
+        Assert.True(Bg("02", "カップ(ボール無し)").IsActive);
         Assert.Equal("ボール(アイテム)", M.GetUpScreen.GetUpScreenName);
         CloseAll();
         Tap("LeftArrow", "テンキー", "4", "3", "1", "5", "Enter");   // 間違い: エラーランプ、キーは止まる
         Assert.True(Lamp("エラー"));
-        Assert.False(M.GetUpScreen.GetUpObjEvent("テンキー", "4").IsColl);
+        Assert.False(Up("テンキー", "4").IsColl);
         UnityHost.Run(0.5f);
         Assert.False(Lamp("エラー"));
         Tap("Clear", "4", "Enter");
@@ -109,7 +76,7 @@ public class Stage17To20Tests : GameTest
         Assert.True(Shown("TV", "メガネ無し"));
         Tap("RightArrow", "RightArrow", "テンキー", "OK");   // 0,0,0,0,0 のまま: エラー
         Assert.True(Lamp("エラー"));
-        Assert.False(M.GetUpScreen.GetUpObjEvent("テンキー", "1").IsColl);
+        Assert.False(Up("テンキー", "1").IsColl);
         UnityHost.Run(0.5f);
         foreach (var (key, times) in new[] { ("0", 1), ("1", 5), ("3", 2), ("4", 4) })
             for (int i = 0; i < times; i++) Tap(key);

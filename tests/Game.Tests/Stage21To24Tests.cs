@@ -1,54 +1,19 @@
-using System.Linq;
-using EscapeSystem;
 using UnityEngine;
 using Xunit;
 
 // ステージ 21–24 を始めからクリア画面まで、プレイヤーと同じタップで (間違い一つを含めて)
 public class Stage21To24Tests : GameTest
 {
-    static BaseGameManager M { get { return Singleton<BaseGameManager>.Instance; } }
-
-    static void Start(string stage)
-    {
-        Scenes.Register();
-        UnityHost.Load(stage);
-        UnityHost.Run(2f);
-    }
-
-    // 空白区切りで順にタップ (タップごとに 0.25 秒)。"Close" はアップを全部閉じる
-    static void Taps(string steps)
-    {
-        foreach (var step in steps.Split(' '))
-        {
-            if (step == "Close") { while (M.GetUpScreen.IsUp && Program.Tap("UpClose")) { } }
-            else Assert.True(Program.Tap(step), step);
-        }
-    }
-
-    static UpObjEvent Up(string upobj, string tag) { return M.GetUpScreen.GetUpObjEvent(upobj, tag); }
-    static BgObjEvent Bg(string view, string tag) { return M.GetBgObj.GetBgObjEvent(view, tag); }
-    static bool Lamp(string name) { return M.GetUpScreen.GetUpObj("テンキー").transform.Find(name).gameObject.activeSelf; }
-    static string Items { get { return string.Join(" ", M.GetItem.Items.Select(i => i.UpObjTag + (Session.GetBoolean(i.UpObjTag) ? "*" : ""))); } }
-
-    // 脱出ドアをタップして 2 秒: クリア画面が出て次のステージが解放されたか
-    static void Escape(string steps, int next)
-    {
-        Taps(steps + " 脱出ドア");
-        UnityHost.Run(2f);
-        Assert.True(M.GetUIManager.GetStageClear.IsClear);
-        Assert.Equal(1, PlayerPrefs.GetInt("ステージ" + next + "_解放"));
-    }
-
     [Fact]
     public void Stage21_CameraShowsTheCode_KeysFlaggedTo210OpenTheDoor()
     {
         Start("Stage21");
         Taps("RightArrow RightArrow TV 左上");
-        Assert.True(Up("TV", "監視カメラ(左上)").IsActive);
-        Assert.False(Up("TV", "監視カメラ(全体)").IsActive);
+        Assert.True(Shown("TV", "監視カメラ(左上)"));
+        Assert.False(Shown("TV", "監視カメラ(全体)"));
         Taps("監視カメラ(左上)");
-        Assert.True(Up("TV", "監視カメラ(全体)").IsActive);
-        Assert.False(Up("TV", "監視カメラ(左上)").IsActive);
+        Assert.True(Shown("TV", "監視カメラ(全体)"));
+        Assert.False(Shown("TV", "監視カメラ(左上)"));
 
         // 8 7 5 (= 208) は間違い: ランプの間はキーが効かない。2 を足すと 210
         Taps("Close RightArrow RightArrow テンキー 8 7 5 Enter");
@@ -60,7 +25,7 @@ public class Stage21To24Tests : GameTest
         Taps("2 Enter");
         Assert.True(Lamp("正解ランプ"));
         Assert.False(Bg("01", "テンキー").IsColl);
-        Escape("Close", 22);
+        Escape(21);
     }
 
     [Fact]
@@ -69,30 +34,30 @@ public class Stage21To24Tests : GameTest
         Start("Stage22");
         // 押すたびに判定: 0 と 2 を押しただけ (1 0 1 0) では開かない
         Taps("LeftArrow ベッド 箱 テンキー 0 2");
-        Assert.True(Up("箱", "テンキー").IsActive);
+        Assert.True(Shown("箱", "テンキー"));
         Assert.False(Lamp("正解ランプ"));
         Taps("0");
         Assert.True(Lamp("正解ランプ"));
         UnityHost.Run(1f);
         Assert.Equal("箱", M.GetUpScreen.GetUpScreenName);
         Taps("ダンベル有り");
-        Assert.True(Up("箱", "ダンベル無し").IsActive);
+        Assert.True(Shown("箱", "ダンベル無し"));
         Assert.Equal("重し(アイテム)*", Items);
 
         // ダンベルを筋肉に置き、重しを足す
         Taps("Close LeftArrow TV ダンベル(アイテム) Close LeftArrow LeftArrow 白い棚 筋肉アップ Slot2 ダンベル置き場");
-        Assert.True(Up("筋肉", "ダンベル(未完成)").IsActive);
+        Assert.True(Shown("筋肉", "ダンベル(未完成)"));
         Assert.Equal("重し(アイテム)", Items);
         Taps("Slot1 ダンベル(未完成)");
         UnityHost.Run(1.5f);
-        Assert.True(Up("白い棚", "筋肉(ダンベル有り(完))").IsActive);
-        Assert.True(Up("白い棚", "引き出し開く").IsActive);
+        Assert.True(Shown("白い棚", "筋肉(ダンベル有り(完))"));
+        Assert.True(Shown("白い棚", "引き出し開く"));
         Assert.True(Bg("02", "筋肉(ダンベル有り(完))").IsActive);
         Assert.Equal("", Items);
 
         Taps("白い棚の引き出し(開ける) 白い棚の引き出し(俯瞰) ドアの鍵");
         Assert.Equal("ドアの鍵*", Items);
-        Escape("Close Slot1", 23);
+        Escape(22, "Slot1");
     }
 
     [Fact]
@@ -116,11 +81,11 @@ public class Stage21To24Tests : GameTest
         Taps("Slot1 7");
         UnityHost.Run(1f);
         Assert.True(Bg("04", "ダーツボード(開)").IsActive);
-        Assert.False(Up("ダーツボード", "6").IsActive);
+        Assert.False(Shown("ダーツボード", "6"));
         Taps("鍵有り");
-        Assert.True(Up("ダーツボード", "鍵無し").IsActive);
+        Assert.True(Shown("ダーツボード", "鍵無し"));
         Assert.Equal("ドアの鍵", Items);
-        Escape("Close RightArrow Slot1", 24);
+        Escape(23, "RightArrow", "Slot1");
     }
 
     [Fact]
@@ -133,18 +98,18 @@ public class Stage21To24Tests : GameTest
         Taps("Close スイッチ レバー");
         Assert.True(Bg("03", "電気OFF").IsActive);
         Taps("Close 廊下のライト 電球(アイテム)");
-        Assert.True(Up("廊下のライト", "電球無し").IsActive);
+        Assert.True(Shown("廊下のライト", "電球無し"));
         Assert.Equal("電球(アイテム)", Items);
 
         Taps("Close LeftArrow ライト 傘 Slot1 電球OFF");
-        Assert.True(Up("ライト中身", "電球ON").IsActive);
-        Assert.True(Up("冷蔵庫", "電気ON3").IsActive);
+        Assert.True(Shown("ライト中身", "電球ON"));
+        Assert.True(Shown("冷蔵庫", "電気ON3"));
         Assert.True(Bg("04", "数字(ライト有り)").IsActive);
         Assert.False(Bg("04", "数字(ライト無し)").IsActive);
 
         Taps("Close LeftArrow テンキー 0 1 7 9 Enter");
         Assert.True(Lamp("正解ランプ"));
         Assert.Equal("0179", M.GetUpScreen.GetUpObj("テンキー").GetComponentInChildren<UILabel>(true).text);
-        Escape("Close", 25);
+        Escape(24);
     }
 }

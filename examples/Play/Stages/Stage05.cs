@@ -1,7 +1,6 @@
 // Stage05: 風車 (アイテム) を窓に付け、コンセントを入れると扇風機と風車が回る → 冷蔵庫の下扉のトグルキー (0010) → ニッパー
 // → コンセントを切って扇風機の蓋の針金を切り、蓋を外す → 鍵 → 脱出ドア
 using System.Collections.Generic;
-using EscapeSystem;
 using TenkeyBase;
 using UnityEngine;
 
@@ -31,19 +30,9 @@ public static class Stage05
         s.Item("ドアの鍵");
 
         // 下扉のトグルキー (冷蔵庫の手前に重ねて出る): キー 0–3 は押すと反転、OK で判定
-        var up = s.Up("テンキー").transform;
-        up.localPosition = new Vector3(0f, 0f, 29f);
-        var pad = up.gameObject.AddComponent<Tenkey2DtoToggle>();
-        var lamps = new List<GameObject> { Scenes.Obj(up, "エラーランプ"), Scenes.Obj(up, "正解ランプ") };
-        lamps.ForEach(lamp => lamp.SetActive(false));
-        Scenes.Set(pad, "tenkeyinfos", lamps);
+        var pad = s.Tenkey<Tenkey2DtoToggle>(4, "エラーランプ", "正解ランプ", "OK");
+        pad.transform.localPosition = new Vector3(0f, 0f, 29f);
         Scenes.Set(pad, "changesprites", new List<Sprite>());
-        for (int i = 0; i < 5; i++)
-        {
-            var key = Scenes.Add<UI2DSprite>(up, i < 4 ? i.ToString() : "OK", new Vector3(-2.7f + 1.8f * (i % 4), -2f - 1.2f * (i / 4)));
-            key.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1.6f, 1f);
-            key.gameObject.AddComponent<UpObjEvent>().downevent.Add(i < 4 ? new EventDelegate(pad, "OnTenKey", key, key) : new EventDelegate(pad, "OnEnterKey"));
-        }
     }
 
     // 風車の羽根 (窓に付けると表示、コンセントで回る)

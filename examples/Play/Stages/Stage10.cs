@@ -1,5 +1,4 @@
 // Stage10: 懐中電灯を点けてスティックを伸ばす → ベッドの下のブロック → ブロックを 1,0,0,1,0,1,0,0 に押す → テンキーに入れて解錠 → ドア
-using System.Collections.Generic;
 using EscapeSystem;
 using TenkeyBase;
 using UnityEngine;
@@ -20,9 +19,7 @@ public static class Stage10
         // テンキー: ブロックの差し込み口と、表示・ランプ (エラー、成功)
         var pad = s.Up("テンキー", "ブロック(無し):OnTenkey", "-ブロック(有り):OnTenkey").gameObject.AddComponent<Tenkey2D>();
         Scenes.Set(pad, "display_label", Scenes.Add<UILabel>(pad.transform, "表示"));
-        var lamps = new List<GameObject> { Scenes.Obj(pad.transform, "エラーランプ"), Scenes.Obj(pad.transform, "成功ランプ") };
-        lamps.ForEach(lamp => lamp.SetActive(false));
-        Scenes.Set(pad, "tenkeysysteminfo", lamps);
+        Scenes.Set(pad, "tenkeysysteminfo", s.Lamps(pad.transform, "エラーランプ", "成功ランプ"));
 
         // ブロック: ボタン "0"–"7" (押すと絵が消える)
         var up = s.Item("ブロック(アイテム)", "0", "1", "2", "3", "4", "5", "6", "7");

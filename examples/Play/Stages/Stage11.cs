@@ -1,7 +1,4 @@
 // Stage11: 鍋 → シンクで水 → IH に置いてレバー (沸く) → 鍋を取る → カップ麺にお湯、フォークで食べる → 底の番号 0810 をテンキー → ドア
-using System.Collections.Generic;
-using System.Linq;
-using EscapeSystem;
 using TenkeyBase;
 using UnityEngine;
 
@@ -30,16 +27,6 @@ public static class Stage11
         lever.to = lever.from + new Vector3(0f, -1f);
 
         // テンキー: 数字キー "0"–"9"、Enter、表示、ランプ (エラー、成功)
-        var digits = Enumerable.Range(0, 10).Select(i => i.ToString()).ToList();
-        var up = s.Up("テンキー", digits.Append("Enter").ToArray()).transform;
-        var pad = up.gameObject.AddComponent<Tenkey2D>();
-        Scenes.Set(pad, "display_label", Scenes.Add<UILabel>(up, "表示"));
-        Scenes.Set(pad, "labels", digits);
-        Scenes.Set(pad, "displaycount", 4);
-        var lamps = new List<GameObject> { Scenes.Obj(up, "エラーランプ"), Scenes.Obj(up, "成功ランプ") };
-        lamps.ForEach(lamp => lamp.SetActive(false));
-        Scenes.Set(pad, "tenkeysysteminfo", lamps);
-        foreach (var key in up.GetComponentsInChildren<UpObjEvent>(true))
-            key.downevent.Add(key.name == "Enter" ? new EventDelegate(pad, "OnEnterKey") : new EventDelegate(pad, "OnTenKey", key.gameObject.AddComponent<UI2DSprite>()));
+        s.Label(s.Tenkey<Tenkey2D>(10, "エラーランプ", "成功ランプ", "Enter"));
     }
 }

@@ -1,9 +1,6 @@
 // Stage13: リモコンで視点 04 の TV を点ける (CM が暗号) → 白い棚の引き出しのテンキー (キーの状態 4,6,5,2,3,1,0) →
 // はさみの左右を合わせる → 紐を切ってドアの鍵 → ドア
-using System.Linq;
-using EscapeSystem;
 using TenkeyBase;
-using UnityEngine;
 
 public static class Stage13
 {
@@ -21,17 +18,8 @@ public static class Stage13
         foreach (var item in new[] { "はさみ(アイテム)", "TVリモコン(アイテム)", "ドアの鍵" }) s.Item(item);
 
         // テンキー: キー "0"–"6" はタップで絵が 0–6 と替わる (Sprite)、"OK" で送る。ランプ (エラー、成功)
-        var up = s.Up("テンキー", "0", "1", "2", "3", "4", "5", "6", "OK").transform;
-        var pad = up.gameObject.AddComponent<Tenkey2DtoToggle>();
+        var pad = s.Tenkey<Tenkey2DtoToggle>(7, "エラーランプ", "成功ランプ", "OK");
         Scenes.Set(pad, "systemtype", 1);
-        Scenes.Set(pad, "changesprites", Enumerable.Range(0, 7).Select(i => new Sprite { name = i.ToString() }).ToList());
-        var lamps = new[] { "エラーランプ", "成功ランプ" }.Select(name => Scenes.Obj(up, name)).ToList();
-        lamps.ForEach(lamp => lamp.SetActive(false));
-        Scenes.Set(pad, "tenkeyinfos", lamps);
-        foreach (var key in up.GetComponentsInChildren<UpObjEvent>(true))
-        {
-            var sprite = key.gameObject.AddComponent<UI2DSprite>();
-            key.downevent.Add(key.name == "OK" ? new EventDelegate(pad, "OnEnterKey") : new EventDelegate(pad, "OnTenKey", sprite, sprite));
-        }
+        Scenes.Set(pad, "changesprites", s.Digits(7));
     }
 }

@@ -12,20 +12,11 @@ public static class Stage19
         s.Up("TV", "メガネ無し:OnSet3DGlasses");
         s.Item("3Dメガネ(アイテム)");
 
-        // テンキー: キー 0–4 (押すたびに絵が次の数字へ)、OK、ランプ
-        var body = s.Up("テンキー").transform;
-        var pad = body.gameObject.AddComponent<Tenkey2DtoToggle>();
-        var digits = Stage18.Digits();
+        // テンキー: キー 0–4 (最初は 0、押すたびに絵が次の数字へ)、OK、ランプ
+        var pad = s.Tenkey<Tenkey2DtoToggle>(5, "エラー", "成功", "OK");
+        var digits = s.Digits(10);
         Scenes.Set(pad, "systemtype", 1);   // Sprite
         Scenes.Set(pad, "changesprites", digits);
-        Scenes.Set(pad, "tenkeyinfos", Stage18.Lamps(body));
-        for (int i = 0; i < 5; i++)
-        {
-            var key = Stage18.Key(body, i.ToString(), -2.4f + 1.2f * i, -1f);
-            var sprite = key.GetComponent<UI2DSprite>();
-            sprite.sprite2D = digits[0];
-            key.downevent.Add(new EventDelegate(pad, "OnTenKey", sprite, sprite));
-        }
-        Stage18.Key(body, "OK", 0f, -3f).downevent.Add(new EventDelegate(pad, "OnEnterKey"));
+        for (int i = 0; i < 5; i++) pad.transform.Find(i.ToString()).GetComponent<UI2DSprite>().sprite2D = digits[0];
     }
 }

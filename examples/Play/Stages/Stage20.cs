@@ -1,6 +1,5 @@
 // Stage20: 黒い棚 (04) のリンゴ、冷蔵庫 (02) の上の段のキウイ、シンクのレモンとナイフ → ナイフで果物を切ると中に数字 →
 // テンキー (01) に 4,3,7,5 か 4,3,5,7 → 脱出ドア
-using System.Linq;
 using UnityEngine;
 
 public static class Stage20
@@ -17,19 +16,15 @@ public static class Stage20
         s.Up("カウンターのシンク(俯瞰)", "レモン(アイテム):OnGetLemon", "ナイフ(アイテム):OnGetKnif");
         var fridge = s.Up("冷蔵庫").transform;   // キウイは開いた上の段と、両方開いた扉の中
         foreach (var (door, kiwi) in new[] { ("冷蔵庫の上扉(開いてる状態)", "キウイ(アイテム)"), ("冷蔵庫の扉(両開き状態)", "キウイ(アイテム)1") })
-            Stage18.Key(fridge.Find(door), kiwi, 0f, 0f).downevent.Add(new EventDelegate(s.Stage, "OnGetKiwi"));
+            s.Key(fridge.Find(door), kiwi, 0f, 0f).downevent.Add(new EventDelegate(s.Stage, "OnGetKiwi"));
         s.Item("リンゴ(アイテム)", "通常:OnApple", "-半分(斜め):OnApple", "-半分(正面):OnApple");
         s.Item("キウイ(アイテム)", "通常:OnKiwi", "-半分(斜め):OnKiwi", "-半分(正面):OnKiwi", "-半分(2個)");
         s.Item("レモン(アイテム)", "通常:OnLemon", "-半分(斜め):OnLemon", "-半分(正面):OnLemon");
         s.Item("ナイフ(アイテム)");
 
         // テンキー: 押した数字がラベルに並ぶ (空の時はヒント)
-        var body = s.Up("テンキー").transform;
-        var pad = body.gameObject.AddComponent<St20_Tenkey>();
-        Scenes.Set(pad, "tenkeysysteminfo", Stage18.Keypad(body, pad));
-        Scenes.Set(pad, "displaycount", 4);
-        Scenes.Set(pad, "display_label", Scenes.Add<UILabel>(body, "表示", new Vector3(0f, 3f)));
-        Scenes.Set(pad, "labels", "0123456789".Select(c => c.ToString()).ToList());
-        Scenes.Set(pad, "hint", Scenes.Obj(body, "ヒント", new Vector3(0f, 2f)));
+        var pad = s.Tenkey<St20_Tenkey>(10, "エラー", "成功", "Clear", "Enter");
+        s.Label(pad);
+        Scenes.Set(pad, "hint", Scenes.Obj(pad.transform, "ヒント", new Vector3(0f, 2f)));
     }
 }

@@ -1,8 +1,6 @@
 // Stage22: ベッドの箱のトグルキー (押すたびに判定、状態 2 0 1 0) → 重し。TV のダンベルを白い棚の筋肉に置き、重しを足す
 // → 白い棚の引き出しが開く → 俯瞰で鍵 → 脱出ドア
-using System;
 using System.Linq;
-using System.Reflection;
 using TenkeyBase;
 using UnityEngine;
 
@@ -23,11 +21,10 @@ public static class Stage22
         s.Item("重し(アイテム)");
         s.Item("ドアの鍵");
 
-        // トグルキー 0–3: 押すと絵が次の状態 (0→1→2→0)
-        var up = s.Up("テンキー").transform;
-        var pad = up.gameObject.AddComponent<Tenkey2DtoToggle>();
-        Scenes.Set(pad, "systemtype", Enum.Parse(typeof(Tenkey2DtoToggle).GetNestedType("SystemType", BindingFlags.NonPublic), "Sprite"));
-        Scenes.Set(pad, "changesprites", Enumerable.Range(0, 3).Select(i => new Sprite { name = i.ToString() }).ToList());
-        Scenes.Set(pad, "tenkeyinfos", Stage21.Keypad(up, pad, 4, true));
+        // トグルキー 0–3 (箱の手前に重ねて出る): 押すと絵が次の状態 (0→1→2→0)
+        var pad = s.Tenkey<Tenkey2DtoToggle>(4, "エラーランプ", "正解ランプ");
+        pad.transform.localPosition = new Vector3(0f, 0f, 29f);
+        Scenes.Set(pad, "systemtype", 1);   // Sprite
+        Scenes.Set(pad, "changesprites", s.Digits(3));
     }
 }

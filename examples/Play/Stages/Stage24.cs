@@ -2,7 +2,6 @@
 // → 部屋 01 のテンキー (Tenkey2D) → 解錠 → 脱出ドア
 using System.Linq;
 using TenkeyBase;
-using UnityEngine;
 
 public static class Stage24
 {
@@ -23,11 +22,6 @@ public static class Stage24
         s.Up("カウンターの棚", numbers);
         s.Item("電球(アイテム)");
 
-        var up = s.Up("テンキー").transform;
-        var pad = up.gameObject.AddComponent<Tenkey2D>();
-        Scenes.Set(pad, "display_label", Scenes.Add<UILabel>(up, "表示", new Vector3(0f, 4f)));
-        Scenes.Set(pad, "labels", Enumerable.Range(0, 10).Select(i => i.ToString()).ToList());
-        Scenes.Set(pad, "displaycount", 4);
-        Scenes.Set(pad, "tenkeysysteminfo", Stage21.Keypad(up, pad, 10));
+        s.Label(s.Tenkey<Tenkey2D>(10, "エラーランプ", "正解ランプ", "Enter", "Clear"));
     }
 }
