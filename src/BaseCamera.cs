@@ -11,32 +11,6 @@ public class BaseCamera : BaseObject
         get { return GetComponent<Camera>(); }
     }
 
-    public Vector3 Position
-    {
-        get { return CacheTransform.position; }
-    }
-
-    public Vector3 LocalPosition
-    {
-        get { return CacheTransform.localPosition; }
-        set { CacheTransform.localPosition = value; }
-    }
-
-    public Quaternion LocalRotation
-    {
-        get { return CacheTransform.localRotation; }
-        set { CacheTransform.localRotation = value; }
-    }
-
-    /// <summary>
-    /// 親 (ワールド位置はそのまま)
-    /// </summary>
-    public Transform Parent
-    {
-        get { return CacheTransform.parent; }
-        set { CacheTransform.parent = value; }
-    }
-
     public float FOV
     {
         get { return GetCamera.fieldOfView; }

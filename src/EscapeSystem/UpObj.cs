@@ -63,28 +63,10 @@ namespace EscapeSystem
             get { return cameradata; }
         }
 
-        public Transform Parent
-        {
-            get { return CacheTransform.parent; }
-            set { CacheTransform.parent = value; }
-        }
-
-        public Vector3 LocalPosition
-        {
-            get { return CacheTransform.localPosition; }
-            set { CacheTransform.localPosition = value; }
-        }
-
         public Vector3 LocalScale
         {
             get { return CacheTransform.localScale; }
             set { CacheTransform.localScale = value; }
-        }
-
-        public Quaternion LocalRotation
-        {
-            get { return CacheTransform.localRotation; }
-            set { CacheTransform.localRotation = value; }
         }
 
         private Animator Anima

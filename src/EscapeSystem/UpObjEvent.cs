@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using GameExtention;
 using UnityEngine;
 
 namespace EscapeSystem {
 	[AddComponentMenu("EscapeSystem/UpScreen/UpObjEvent")]
-	public class UpObjEvent : MonoBehaviour, IObjEvent {
+	public class UpObjEvent : BaseObject, IObjEvent {
 
 		//タグに入る文字
 		public string eventtag;
@@ -11,9 +12,6 @@ namespace EscapeSystem {
 		private Collider coll3d;
 		private Collider2D coll2d;
 		private Animator anima;
-
-		private GameObject cachegameobj;
-		private Transform cachetransform;
 
 		//ボタン系
 		//反応時
@@ -35,44 +33,9 @@ namespace EscapeSystem {
 		//背景かそうじゃないか
 		public int type { get; set; }
 
-		//キャッシュのゲームオブジェクト
-		public GameObject CacheGameObject {
-			get {
-				if(cachegameobj == null) {
-					cachegameobj = this.gameObject;
-				}
-				return cachegameobj;
-			}
-		}
-
-		//キャッシュのトランスフォーム
-		public Transform CacheTransform {
-			get {
-				if(cachetransform == null) {
-					cachetransform = this.transform;
-				}
-				return cachetransform;
-			}
-		}
-
 		// オブジェクトの名前
 		public string ObjName {
 			get { return this.CacheGameObject.name; }
-		}
-
-		public Vector3 LocalPosition {
-			get { return CacheTransform.localPosition; }
-			set { CacheTransform.localPosition = value; }
-		}
-
-		public Vector3 Position {
-			get { return CacheTransform.position; }
-			set { CacheTransform.position = value; }
-		}
-
-		public bool IsActive {
-			get { return this.CacheGameObject.activeSelf; }
-			set { this.CacheGameObject.SetActive(value); }
 		}
 
 		public bool IsColl {
