@@ -43,9 +43,13 @@ public static class SceneMerge
         return id;
     }
 
+    /// <summary>
+    /// ビルドのステージシーンの一番大きい番号 (選択画面は Stage01…StageNN のボタンを並べる)
+    /// </summary>
     public static int StageSceneCount()
     {
-        return BuildSceneNames().Count(name => name.StartsWith("Stage"));
+        int id;
+        return BuildSceneNames().Where(name => name.StartsWith("Stage")).Select(name => int.TryParse(name.Substring(5), out id) ? id : 0).DefaultIfEmpty(0).Max();
     }
 
     /// <summary>

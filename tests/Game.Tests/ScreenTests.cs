@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UI.StageSelect;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -60,19 +59,18 @@ public class ScreenTests : GameTest
     {
         PlayerPrefs.SetInt("ステージ1_クリア", 1);
         PlayerPrefs.SetInt("ステージ2_解放", 1);
+        PlayerPrefs.SetInt("ステージ24_解放", 1);
         Open("Select");
-        var stages = Enumerable.Range(0, SceneManager.sceneCountInBuildSettings)
-            .Count(i => Regex.IsMatch(SceneUtility.GetScenePathByBuildIndex(i), @"/Stage\d+\.unity$"));
         var levels = Levels();
         Assert.Equal(1, PlayerPrefs.GetInt("ステージ1_解放"));
-        Assert.Equal(stages, levels.Count);
+        Assert.Equal(24, levels.Count);   // 一番大きいステージの番号まで (06–09 はこのビルドに無い)
         for (int i = 0; i < levels.Count; ++i)
         {
             var level = levels[i];
             Assert.Equal("Stage" + (i + 1).ToString("d2"), level.name);
             Assert.Equal((i + 1).ToString(), level.GetComponentInChildren<UILabel>().text);
-            Assert.Equal(i < 2, level.IsButton);
-            Assert.Equal(i >= 2, Child(level, "GrayFilter").activeSelf);
+            Assert.Equal(i < 2 || i == 23, level.IsButton);
+            Assert.Equal(i >= 2 && i != 23, Child(level, "GrayFilter").activeSelf);
             Assert.Equal(i == 0, Child(level, "Cleared").activeSelf);
             Assert.Equal(new Vector3(i % 4 * 150f, -(i / 4) * 150f), level.transform.localPosition);
         }
@@ -81,6 +79,11 @@ public class ScreenTests : GameTest
         Assert.All(levels, l => Assert.False(l.IsColl2D));
         UnityHost.Run(2f);
         Assert.Equal(new[] { "Select", "Home" }, loads);
+
+        Open("Select");
+        Tap("Stage24");
+        UnityHost.Run(2f);
+        Assert.Equal("Stage24", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
