@@ -43,13 +43,18 @@ public class BaseCamera : BaseObject
     }
 
     /// <summary>
-    /// ブルームの値 (しきい値, 強さ, 広がり)。FxPro は入っていない
+    /// ブルームの値 (しきい値, 強さ, 広がり)
     /// </summary>
     public Vector3 BloomValue { get; private set; }
 
+    /// <summary>
+    /// FxPro (ブルーム) を使うか
+    /// </summary>
+    [SerializeField] bool isfxprouse = false;
+
     public bool IsFxProUse()
     {
-        return false;
+        return isfxprouse;
     }
 
     public void SetBloomValue(float threshold, float intensity, float softness)

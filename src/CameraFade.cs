@@ -24,11 +24,11 @@ public static class CameraFade
     static bool isfadelock;
 
     /// <summary>
-    /// フェード中 (暗いまま待っている間も。時計が戻ったら前のフェードは終わったもの)
+    /// フェード中 (暗いまま待っている間も)
     /// </summary>
     public static bool IsActive
     {
-        get { return ishold || (Time.time >= begintime && Time.time < begintime + fadetime); }
+        get { return ishold || Time.time < begintime + fadetime; }
     }
 
     /// <summary>
@@ -50,13 +50,10 @@ public static class CameraFade
     public static bool IsLoadingTextShow { get; set; }
 
     /// <summary>
-    /// フェード用カメラの有無
+    /// フェード用カメラの表示 (このフェードはカメラを持たない)
     /// </summary>
-    public static bool IsCameraActive { get; private set; }
-
     public static void SetCameraActive(bool isactive)
     {
-        IsCameraActive = isactive;
     }
 
     /// <summary>

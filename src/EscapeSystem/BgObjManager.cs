@@ -26,9 +26,9 @@ namespace EscapeSystem {
 		//当たり判定ロック
 		public bool IsCollLock { get; set; }
 
-		//表示中のグループ 無ければ最初のグループ
+		//表示中のグループ
 		private BgObjGroup NowGroup {
-			get { return groups.FirstOrDefault(group => group.IsActive) ?? groups[0]; }
+			get { return groups.First(group => group.IsActive); }
 		}
 
 		//表示中の背景のタグ

@@ -21,9 +21,8 @@ namespace EscapeSystem {
 
 		//タップされたオブジェクト(BgObjEvent/UpObjEvent)のタグのイベントを実行
 		public void OnEvent(Component obj) {
-			var objevent = obj.GetComponent<IObjEvent>();
 			MethodEvent method;
-			if(objevent != null && methods.TryGetValue(objevent.SearchTag ?? string.Empty, out method)) {
+			if(methods.TryGetValue(obj.GetComponent<IObjEvent>().SearchTag, out method)) {
 				method();
 			}
 		}

@@ -95,9 +95,7 @@ namespace EscapeSystem {
 			if(anima == null) {
 				anima = CacheGameObject.GetComponent<Animator>();
 			}
-			if(anima != null) {
-				anima.Play(animaname, layer);
-			}
+			anima.Play(animaname, layer);
 		}
 
 		//NGUIのbutton

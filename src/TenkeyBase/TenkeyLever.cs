@@ -27,7 +27,7 @@ namespace TenkeyBase
 		public virtual void Init(PushedKeyCheck pushedevent)
 		{
 			SetEvent(pushedevent);
-			var tempcoll2ds = gameObject.GetComponentsInChildren<Collider2D>().ToList();
+			var tempcoll2ds = gameObject.GetComponentsInChildren<Collider2D>(true).ToList();
 			tempcoll2ds.ForEach((temp) => this.coll2ds.Add(temp));
 
 			for (int i = 0; i < coll2ds.Count; i++)

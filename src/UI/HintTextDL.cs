@@ -18,8 +18,6 @@ namespace UI
 			foreach(var path in paths)
 			{
 				var asset = Resources.Load<TextAsset>(path);
-				if(asset == null) continue;
-
 				var lines = asset.text.Replace("\r", string.Empty).Split('\n');
 				var keys = lines[0].Split('\t');
 
@@ -39,8 +37,7 @@ namespace UI
 
 		public string GetData(string key)
 		{
-			string text;
-			return datas.TryGetValue(key, out text) ? text : string.Empty;
+			return datas[key];
 		}
 	}
 }

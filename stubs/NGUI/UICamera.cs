@@ -7,7 +7,6 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public LayerMask eventReceiverMask = -1;
     GameObject pressed;
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
@@ -29,7 +28,7 @@ public class UICamera : MonoBehaviour
         if (cam == null || !cam.enabled) return;
         foreach (var touch in Input.touches)
         {
-            var coll = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(touch.position), eventReceiverMask);
+            var coll = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(touch.position));
             var hit = coll != null ? coll.gameObject : null;
             if (touch.phase == TouchPhase.Began)
                 pressed = hit;

@@ -6,7 +6,6 @@ public class UIAnchor : MonoBehaviour
 {
     public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
-    public Camera uiCamera;
     public Side side = Side.Center;
     public Vector2 pixelOffset;
     public bool runOnlyOnce = true;
@@ -21,7 +20,7 @@ public class UIAnchor : MonoBehaviour
     /// <summary>Puts the object at its side of the screen, moved by pixelOffset.</summary>
     public void AnchorUpdate()
     {
-        var cam = uiCamera != null ? uiCamera : UICamera.mainCamera;
+        var cam = UICamera.mainCamera;
         if (cam == null) return;
         float x = side == Side.BottomLeft || side == Side.Left || side == Side.TopLeft ? 0f
             : side == Side.BottomRight || side == Side.Right || side == Side.TopRight ? Screen.width : Screen.width * 0.5f;
@@ -35,9 +34,6 @@ public class UIAnchor : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -51,7 +47,6 @@ public class UIGrid : MonoBehaviour
             var t = transform.GetChild(c);
             if (!t.gameObject.activeSelf) continue;
             int along = maxPerLine > 0 ? i % maxPerLine : i, line = maxPerLine > 0 ? i / maxPerLine : 0;
-            if (arrangement == Arrangement.Vertical) { int s = along; along = line; line = s; }
             t.localPosition = new Vector3(along * cellWidth, -line * cellHeight, t.localPosition.z);
             ++i;
         }
@@ -60,12 +55,10 @@ public class UIGrid : MonoBehaviour
 
 public class UIPanel : MonoBehaviour
 {
-    /// <summary>Size of the clipping region; zero = no clipping (the whole screen).</summary>
-    public Vector2 clipSize;
-
+    /// <summary>No clipping: the whole screen.</summary>
     public Vector2 GetViewSize()
     {
-        return clipSize.x > 0f && clipSize.y > 0f ? clipSize : new Vector2(Screen.width, Screen.height);
+        return new Vector2(Screen.width, Screen.height);
     }
 }
 
@@ -88,24 +81,9 @@ public class UIScrollBar : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public GameObject centeredObject { get; private set; }
-
-    /// <summary>Picks the active child nearest to the panel's centre.</summary>
+    /// <summary>The stand-in scroll view does not scroll: nothing to centre.</summary>
     public void Recenter()
     {
-        var panel = GetComponentInParent<UIPanel>();
-        var centre = (panel != null ? panel.transform : transform).position;
-        float best = float.MaxValue;
-        for (int c = 0; c < transform.childCount; ++c)
-        {
-            var t = transform.GetChild(c);
-            float d = (t.position - centre).magnitude;
-            if (t.gameObject.activeSelf && d < best)
-            {
-                best = d;
-                centeredObject = t.gameObject;
-            }
-        }
     }
 }
 

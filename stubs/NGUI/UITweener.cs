@@ -18,8 +18,6 @@ public abstract class UITweener : MonoBehaviour
     bool started;
     float startTime;
 
-    public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); } }
-
     void Update()
     {
         if (!started)
@@ -52,7 +50,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
     public void ResetToBeginning()

@@ -13,7 +13,6 @@ namespace UnityEngine
         public Transform transform { get { return m_Go.transform; } }
         public string tag { get { return m_Go.tag; } set { m_Go.tag = value; } }
 
-        public bool CompareTag(string tag) { return m_Go.tag == tag; }
 
         public T GetComponent<T>() { return m_Go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_Go.GetComponents<T>(); }

@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -21,7 +20,6 @@ namespace UnityEngine
         static Vector3 mouse;
 
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-        public static int touchCount { get { return current.Length; } }
         public static Touch GetTouch(int index) { return current[index]; }
 
         public static Vector3 mousePosition { get { return mouse; } }

@@ -99,7 +99,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
 
         protected override Vector2 BoxSize { get { return size; } }
     }

@@ -34,13 +34,11 @@ namespace UnityEngine
         static T Get<T>(string key, T defaultValue) { return Prefs.TryGetValue(key, out var v) && v is T t ? t : defaultValue; }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value); }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.TryGetValue(key, out var v) && v is int i ? i : Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
         public static void DeleteAll() { Prefs.Clear(); Save(); }
 
         public static void Save()

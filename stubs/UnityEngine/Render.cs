@@ -44,8 +44,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; owned = false; } }
-
         /// <summary>As in Unity, the first access gives this renderer its own copy of the shared material.</summary>
         public Material material
         {

@@ -11,9 +11,7 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData d) { this.d = d; }
 
         public string name { get { return d?.name; } }
-        public int buildIndex { get { return d?.index ?? -1; } }
         public bool isLoaded { get { return d != null && d.loaded; } }
-        public bool IsValid() { return d != null; }
         public GameObject[] GetRootGameObjects() { return d.roots.ToArray(); }
 
         public static bool operator ==(Scene a, Scene b) { return a.d == b.d; }

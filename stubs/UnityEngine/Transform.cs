@@ -36,7 +36,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return p; } set { SetParent(value); } }
-        public Transform root { get { return p == null ? this : p.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }

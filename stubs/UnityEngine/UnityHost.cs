@@ -14,7 +14,6 @@ namespace UnityEngine
     internal class SceneData
     {
         public string name;
-        public int index;
         public bool loaded = true;
         public readonly List<GameObject> roots = new List<GameObject>();
     }
@@ -40,7 +39,7 @@ namespace UnityEngine
             get
             {
                 if (building != null) return building;
-                if (active == null) loaded.Add(active = new SceneData { name = "", index = -1 });
+                if (active == null) loaded.Add(active = new SceneData { name = "" });
                 return active;
             }
         }
@@ -74,7 +73,7 @@ namespace UnityEngine
                 foreach (var s in loaded.ToList()) Unload(s);
                 loaded.Clear(); active = null; levelLoaded = now;
             }
-            var scene = new SceneData { name = name, index = index };
+            var scene = new SceneData { name = name };
             loaded.Add(scene);
             if (active == null) active = scene;
             var outer = building;

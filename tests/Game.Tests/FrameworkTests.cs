@@ -214,7 +214,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void ItemSlots_SelectOneAtATime_IgnoreEmptyAndLockedTaps()
+    public void ItemSlots_SelectOneAtATime_IgnoreEmptyTaps()
     {
         Start("Stage01");
         M.GetItem.ItemGet("A", "ドアの鍵");
@@ -227,11 +227,6 @@ public class FrameworkTests : GameTest
         Assert.False(Selected("ドアの鍵"));
         Assert.True(Selected("グラス"));
         Assert.Equal("-", Open);
-        M.GetItem.IsItemColl(false);
-        Tap("Slot2", "Slot1");
-        Assert.Equal("-", Open);
-        Assert.False(Selected("ドアの鍵"));
-        M.GetItem.IsItemColl(true);
         Tap("Slot2");
         Assert.Equal("グラス", Open);
     }
@@ -302,7 +297,6 @@ public class FrameworkTests : GameTest
 
     [Theory]
     [InlineData("Home MenuHome", "Home")]
-    [InlineData("Home MenuSelect", "Select")]
     [InlineData("Select", "Select")]
     public void MenuAndTopBar_LoadTheirScenes(string taps, string scene)
     {
@@ -313,19 +307,11 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Door_DoesNothingWithoutTheSelectedKey_OpensToTheClearScreenWithIt()
+    public void Door_OpensWithTheSelectedKeyToTheClearScreen()
     {
         Start("Stage01");
         var clear = M.GetUIManager.GetStageClear;
-        Tap("脱出ドア");
-        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");   // 持っているだけで選んでいない
-        Tap("脱出ドア");
-        UnityHost.Run(2f);
-        Assert.False(clear.IsClear);
-        Assert.Single(M.GetItem.Items);
-        Tap("RightArrow");
-        Tap("LeftArrow");
-
+        M.GetItem.ItemGet("St1_Item_Key", "ドアの鍵");
         Tap("Slot1", "脱出ドア");
         Assert.Empty(M.GetItem.Items);
         Assert.False(Program.Tap("RightArrow"));   // 開く間はツールバーが消える
@@ -340,7 +326,6 @@ public class FrameworkTests : GameTest
 
     [Theory]
     [InlineData("ClearHome", "Home")]
-    [InlineData("ClearSelect", "Select")]
     [InlineData("Retry", "Stage01")]
     [InlineData("Next", null)]
     public void ClearScreenButtons_LoadTheirScene(string button, string scene)

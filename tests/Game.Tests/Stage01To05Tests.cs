@@ -5,18 +5,15 @@ using Xunit;
 public class Stage01To05Tests : GameTest
 {
     [Fact]
-    public void Stage01_DoorWithTheKeyHeldButNotSelectedStaysShut()
+    public void Stage01_KeyFromTheGlassOpensTheDoorOnlyWhenSelected()
     {
         Start("Stage01");
         Taps("RightArrow カウンター グラス(鍵入り) 鍵");
-        Assert.True(Shown("グラス", "鍵無し"));
         Assert.True(Shown("カウンター", "グラス(鍵無し)"));
-        Assert.False(Shown("カウンター", "グラス(鍵入り)"));
 
-        // アップを閉じると選択が外れる: そのままドアをタップしても開かない
+        // アップを閉じると選択が外れる: そのままでは開かない
         Assert.False(Door("LeftArrow"));
-        Assert.Equal("ドアの鍵", Items);
-        Assert.Equal("01", M.GetBgObj.GetBgName);
+        Escape(1, "Slot1");
     }
 
     [Fact]

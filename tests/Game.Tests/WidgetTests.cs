@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using EscapeSystem;
 using GameExtention;
 using TenkeyBase;
@@ -14,16 +13,8 @@ public class WidgetTests : GameTest
     List<int> got;
     void Report(List<int> keys) { got = new List<int>(keys); }
 
-    // Unity のローダーと同じく private のシリアライズフィールドを反射で設定する
-    static T Set<T>(T o, string field, object value)
-    {
-        for (var t = o.GetType(); t != null; t = t.BaseType)
-        {
-            var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f != null) { f.SetValue(o, value); return o; }
-        }
-        throw new MissingFieldException(field);
-    }
+    // シリアライズフィールドの設定 (Scenes.Set) を続けて書けるように
+    static T Set<T>(T o, string field, object value) { Scenes.Set(o, field, value); return o; }
 
     // シーンとして読み込む: フィールド設定の後に Awake/OnEnable
     static void Scene(Action build) { UnityHost.RegisterScene("Widgets", build); UnityHost.Load("Widgets"); }
@@ -38,10 +29,11 @@ public class WidgetTests : GameTest
 
     static T Add<T>(string name, Component parent = null, bool active = true) where T : Component { return Go(name, parent, active).AddComponent<T>(); }
 
-    // シーンの配線: キーの押下・離しでウィジェットのメソッドを呼ぶ
+    // シーンの配線: キー (押す・離すのアニメーション付き) の押下・離しでウィジェットのメソッドを呼ぶ
     static UpObjEvent Key(string name, MonoBehaviour pad, string down, string up)
     {
         var key = Add<UpObjEvent>(name, pad);
+        key.gameObject.AddComponent<Animator>();
         key.downevent.Add(new EventDelegate(pad, down, key));
         key.upevent.Add(new EventDelegate(pad, up, key));
         return key;
@@ -224,7 +216,7 @@ public class WidgetTests : GameTest
     {
         TenkeyLever pad = null; UI2DSprite lever = null; List<GameObject> lamps = null; List<Transform> points = null;
         Scene(() => {
-            pad = Add<TenkeyLever>("Lever");
+            pad = Add<TenkeyLever>("Lever", null, false);   // アップ画面と同じく隠れたまま初期化する
             lever = Add<UI2DSprite>("0", pad);
             lever.gameObject.AddComponent<BoxCollider2D>();
             Add<UI2DSprite>("1", pad).gameObject.AddComponent<BoxCollider2D>();
@@ -236,6 +228,7 @@ public class WidgetTests : GameTest
             Set(Set(pad, "target_parents", parents), "tenkeyinfos", lamps);
         });
         pad.Init(Report);
+        pad.gameObject.SetActive(true);
         var colls = pad.GetComponentsInChildren<Collider2D>();
 
         pad.OnLever(lever);
