@@ -1,7 +1,8 @@
-// Stand-in for NGUI (Tasharen Entertainment): UICamera and UIButton. The UI camera turns a touch
-// into NGUI's click: the enabled 2D collider under the touch, on an active object of the event layers,
-// gets "OnClick" when the touch that began on it ends on it. UIButton runs its onClick delegates then;
-// isEnabled is its collider's state, as in NGUI.
+// Stand-in for NGUI (Tasharen Entertainment): UICamera, UIButton and UIEventTrigger. The UI camera turns
+// a touch into NGUI's events: the enabled 2D collider under the touch, on an active object, gets
+// "OnPress(true)" when the touch begins on it, "OnPress(false)" when that touch ends (wherever), and
+// "OnClick" when it ends on it. UIButton runs its onClick delegates then; isEnabled is its collider's
+// state, as in NGUI. UIEventTrigger runs its onPress / onRelease delegates.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,9 +32,13 @@ public class UICamera : MonoBehaviour
             var coll = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(touch.position));
             var hit = coll != null ? coll.gameObject : null;
             if (touch.phase == TouchPhase.Began)
+            {
                 pressed = hit;
+                if (hit != null) hit.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            }
             else if (touch.phase == TouchPhase.Ended)
             {
+                if (pressed != null) pressed.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
                 if (hit != null && hit == pressed) hit.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 pressed = null;
             }
@@ -67,5 +72,16 @@ public class UIButton : MonoBehaviour
     void OnClick()
     {
         if (isEnabled) EventDelegate.Execute(onClick);
+    }
+}
+
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onPress = new List<EventDelegate>();
+    public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+    void OnPress(bool pressed)
+    {
+        EventDelegate.Execute(pressed ? onPress : onRelease);
     }
 }

@@ -231,18 +231,8 @@ public class FrameworkTests : GameTest
         Assert.Equal("グラス", Open);
     }
 
-    // 指をジョイスティックの中心から offset だけ動かしたまま frames フレーム
-    static void Drag(UIJoyStick stick, Vector2 offset, int frames)
-    {
-        var pos = (Vector2)UICamera.mainCamera.WorldToScreenPoint(stick.JoyStickBgInfo.position) + offset;
-        stick.JoyStickDown();   // シーンでは押下のイベント
-        for (int i = 0; i < frames; i++)
-        {
-            UnityHost.Touch(pos, TouchPhase.Moved);
-            UnityHost.Step();
-        }
-        stick.JoyStickUp();
-    }
+    // ジョイスティックを押して右上へ動かし、動かした 1 フレームと押したままの 4 フレーム回してから離す
+    static void Drag() { Program.Execute("drag JoyStickBg 200 200 0.06", TextWriter.Null); }
 
     [Fact]
     public void Joystick_RotatesTheItemCloseUpOnItsAxes()
@@ -254,7 +244,7 @@ public class FrameworkTests : GameTest
         Tap("Slot1");
         Assert.True(stick.IsActive);
         var key = M.GetUpScreen.GetUpObj("ドアの鍵");
-        Drag(stick, new Vector2(200f, 200f), 5);
+        Drag();
         var e = key.LocalRotation.eulerAngles;
         Assert.InRange(e.x, 20f, 22f);   // 上下は X 軸のまわり (5 × 6° × sin45°)
         Assert.InRange(e.y, 20f, 22f);   // 左右は Y 軸のまわり
@@ -263,7 +253,7 @@ public class FrameworkTests : GameTest
         CloseAll();
         Assert.False(stick.IsActive);
         Tap("Slot1", "Slot1");          // 開き直すと向きは戻る
-        Drag(stick, new Vector2(200f, 200f), 5);
+        Drag();
         e = key.LocalRotation.eulerAngles;
         Assert.Equal(0f, e.x, 3);
         Assert.InRange(e.y, 20f, 22f);
@@ -344,7 +334,7 @@ public class FrameworkTests : GameTest
     [Fact]
     public void PauseResume_ShowsTheFullScreenAd_BannersSwitchWithCloseUps()
     {
-        Start("Stage01", name => { if (name == "Stage01") new GameObject("AdManager").AddComponent<AdManager>(); });
+        Start("Stage01");
         ServiceLog.Calls.Clear();
         UnityHost.Pause(false);         // 止まっていないのに再開: 何もしない
         UnityHost.Pause(true);

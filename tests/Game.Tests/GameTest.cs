@@ -42,18 +42,12 @@ public abstract class GameTest : IDisposable
         foreach (var name in names) Assert.True(Program.Tap(name), name);
     }
 
-    // 空白区切りで順にタップ。"アップ/タグ" はそのアップ画面の中のもの (部屋に同じ名前があるとき)、"Close" はアップを全部閉じる
+    // 空白区切りで順にタップ。"Close" はアップを全部閉じる
     protected static void Taps(string steps)
     {
         foreach (var step in steps.Split(' ', StringSplitOptions.RemoveEmptyEntries))
         {
             if (step == "Close") CloseAll();
-            else if (step.Contains('/'))
-            {
-                var box = Up(step.Split('/')[0], step.Split('/')[1]).GetComponent<Collider2D>();
-                UnityHost.Tap(Object.FindObjectOfType<UpCamera>().GetComponent<Camera>().WorldToScreenPoint(box.bounds.center));
-                UnityHost.Run(0.25f);
-            }
             else Tap(step);
         }
     }

@@ -20,17 +20,17 @@ public class Stage01To05Tests : GameTest
     public void Stage02_KnobFromBehindThePaintingOpensTheWhiteShelf()
     {
         Start("Stage02");
-        Taps("RightArrow RightArrow 絵画 中央の絵画 中央の絵画の裏 中央の絵画の裏/ノブ");
+        Taps("RightArrow RightArrow 絵画 中央の絵画 中央の絵画の裏 ノブ");
         Assert.Equal("ノブ(アイテム)*", Items);
         Assert.False(Bg("03", "ノブ").IsActive);
         Assert.Equal("ノブ(アイテム)", M.GetUpScreen.GetUpScreenName);
 
         // 持っていても選んでいなければ取っ手の穴に付かない
-        Taps("Close LeftArrow LeftArrow 白い棚 白い棚(取っ手無し) 白い棚(ノブのアップ)/白い棚(取っ手無し)");
+        Taps("Close LeftArrow LeftArrow 白い棚 白い棚(取っ手無し) 白い棚(取っ手無し)");
         Assert.False(Shown("白い棚(ノブのアップ)", "白い棚(取っ手有り)"));
         Assert.Equal("ノブ(アイテム)", Items);
 
-        Taps("Slot1 白い棚(ノブのアップ)/白い棚(取っ手無し)");
+        Taps("Slot1 白い棚(取っ手無し)");
         Assert.True(Shown("白い棚(ノブのアップ)", "白い棚(取っ手有り)"));
         Assert.True(Shown("白い棚", "白い棚の上引き出し(開ける)"));
         Assert.False(Bg("02", "白い棚(取っ手無し)").IsActive);
@@ -76,7 +76,7 @@ public class Stage01To05Tests : GameTest
         // 冷蔵庫に置いて下扉を開け閉めすると凍る → 蓋の中の氷像
         Taps("Close 冷蔵庫 筋肉を置く");
         Assert.Equal("", Items);
-        Taps("冷蔵庫の下扉(開ける) 冷蔵庫の下扉(開ける) 冷蔵庫/筋肉 表 裏(蓋有り) 裏(氷入り)");
+        Taps("冷蔵庫の下扉(開ける) 冷蔵庫の下扉(開ける) 筋肉 表 裏(蓋有り) 裏(氷入り)");
         Assert.Equal("筋肉の像(アイテム) 筋肉の氷像(アイテム)*", Items);
 
         // 黒い棚の左に氷像、右に像 → ドアが半開きになって黒い棚に戻る
@@ -96,7 +96,7 @@ public class Stage01To05Tests : GameTest
     public void Stage05_WindmillsTurnWithThePower_ToggleKeys0010OpenTheFreezer()
     {
         Start("Stage05");
-        Taps("LeftArrow 風車 Close RightArrow RightArrow 窓 Slot1 窓/風車");
+        Taps("LeftArrow 風車 Close RightArrow RightArrow 窓 Slot1 風車");
         Assert.False(Bg("04", "風車").IsActive);
         Assert.True(Up("窓", "風車").transform.Find("羽根").gameObject.activeSelf);
         Assert.Equal("", Items);

@@ -79,13 +79,14 @@ public class Stage10To13Tests : GameTest
         Assert.Empty(M.GetItem.Items);
         CloseAll();
 
-        // 3 桁で Enter: エラーランプが少し点く。残りの 0 を足すと開く
+        // 間違いの 4 桁で Enter: エラーランプが少し点く。Clear で最後の 1 桁を消し、0 を押すと開く
         Tap("RightArrow", "RightArrow", "テンキー");
-        Press("081");
+        Press("0811");
         Tap("Enter");
         Assert.True(Shown("エラーランプ"));
         UnityHost.Run(1f);
         Assert.False(Shown("エラーランプ"));
+        Tap("Clear");
         Press("0");
         Tap("Enter");
         Assert.True(Shown("成功ランプ"));

@@ -11,16 +11,17 @@ public class Stage14To16Tests : GameTest
         Start("Stage14");
         Tap("RightArrow", "冷蔵庫", "卵(アイテム)");
         CloseAll();
-        Tap("Slot1", "金カップ(ひよこ無し)");   // 卵を置くとスライドが開き、メダルボタンのアニメ
+        Tap("金カップ(ひよこ無し)", "Slot1", "ひよこ無し");   // アップの金カップに卵を置くとスライドが開き、メダルボタンのアニメ
         UnityHost.Run(2.5f);
         Assert.True(Shown("金カップ(ひよこ有り)") && Shown("スライド(開)") && !Shown("スライド(閉)"));
         Assert.Empty(M.GetItem.Items);
         var slide = Up("メダルボタン", "アニメーション1").transform.Find("コマ2").gameObject;
-        Tap("金カップ(ひよこ有り)");   // 卵を取り戻すとスライドが閉まり、もう一度置くと開く (SlideOpen1)
+        Tap("ひよこ有り");   // 卵を取り戻すとスライドが閉まり、もう一度置くと開く (SlideOpen1)
         Assert.True(Shown("スライド(閉)") && !slide.activeSelf);
         CloseAll();
-        Tap("Slot1", "金カップ(ひよこ無し)");
+        Tap("金カップ(ひよこ無し)", "Slot1", "ひよこ無し");
         Assert.True(Shown("スライド(開)") && slide.activeSelf);
+        CloseAll();
 
         Tap("スライド(開)");
         Tap(Enumerable.Repeat("2", 11).ToArray());   // 間違い: 表示が消えてエラー

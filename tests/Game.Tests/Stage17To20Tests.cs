@@ -103,6 +103,9 @@ public class Stage17To20Tests : GameTest
         Assert.True(Shown("レモン(アイテム)", "半分(斜め)"));
         Assert.DoesNotContain(M.GetItem.Items, i => i.UpObjTag == "ナイフ(アイテム)");   // 全部切ったら使い切り
         CloseAll();
+        Tap("Slot2", "Slot2", "キウイ上");   // 2 個のキウイの上の半分のアップ
+        Assert.Equal("キウイ上(アイテム)", M.GetUpScreen.GetUpScreenName);
+        CloseAll();
         Tap("LeftArrow", "テンキー", "4", "3", "5", "5", "Enter");   // 間違い: 表示が消えてエラーランプ
         var label = M.GetUpScreen.GetUpObj("テンキー").transform.Find("表示").GetComponent<UILabel>();
         Assert.True(Lamp("エラー"));

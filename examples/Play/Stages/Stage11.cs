@@ -26,7 +26,7 @@ public static class Stage11
         lever.from = lever.transform.localPosition;
         lever.to = lever.from + new Vector3(0f, -1f);
 
-        // テンキー: 数字キー "0"–"9"、Enter、表示、ランプ (エラー、成功)
-        s.Label(s.Tenkey<Tenkey2D>(10, "エラーランプ", "成功ランプ", "Enter"));
+        // テンキー: 数字キー "0"–"9"、Enter、Clear、表示、ランプ (エラー、成功)
+        s.Label(s.Tenkey<Tenkey2D>(10, "エラーランプ", "成功ランプ", "Enter", "Clear"));
     }
 }

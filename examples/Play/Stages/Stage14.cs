@@ -1,4 +1,4 @@
-// Stage14: 冷蔵庫の卵 → 金カップに置く → 白い棚のスライドが開く → メダルボタン (0,0,0,0,0,1,1,2,2,2,2) → 鍵 → ドア
+// Stage14: 冷蔵庫の卵 → 金カップ (タップでアップ) に置く → 白い棚のスライドが開く → メダルボタン (0,0,0,0,0,1,1,2,2,2,2) → 鍵 → ドア
 using EscapeSystem;
 using UnityEngine;
 
@@ -7,11 +7,13 @@ public static class Stage14
     public static void Build()
     {
         var s = new StageBuilder<GameStage14>();
-        s.Room("02", "金カップ(ひよこ無し):OnCupGold", "-金カップ(ひよこ有り):OnCupGold", "銅カップ(ひよこ無し):OnCupBronze", "-銅カップ(ひよこ有り):OnCupBronze",
+        // カップをタップするとそのアップ、アップの中のカップで卵を置く・取る
+        s.Room("02", "金カップ(ひよこ無し):OnUpCupGold", "-金カップ(ひよこ有り):OnUpCupGold", "銅カップ(ひよこ無し):OnUpCupBronze", "-銅カップ(ひよこ有り):OnUpCupBronze",
             "スライド(閉)", "-スライド(開):OnMedalButton");
-        s.Up("冷蔵庫", "ひよこ無し:OnCupSilver", "-ひよこ有り:OnCupSilver", "ひよこ無し1:OnCupSilver", "-ひよこ有り1:OnCupSilver", "卵(アイテム):OnGetEgg", "卵(アイテム)1:OnGetEgg");
-        s.Up("白い棚", "金カップ(ひよこ無し):OnCupGold", "-金カップ(ひよこ有り):OnCupGold", "-金カップ(ボタン正解後)", "筋肉");
-        foreach (var cup in new[] { "金カップ", "銀カップ", "銅カップ" }) s.Up(cup, "ひよこ無し", "-ひよこ有り");
+        s.Up("冷蔵庫", "ひよこ無し:OnUpCupSilver", "-ひよこ有り:OnUpCupSilver", "ひよこ無し1:OnUpCupSilver", "-ひよこ有り1:OnUpCupSilver", "卵(アイテム):OnGetEgg", "卵(アイテム)1:OnGetEgg");
+        s.Up("白い棚", "金カップ(ひよこ無し):OnUpCupGold", "-金カップ(ひよこ有り):OnUpCupGold", "-金カップ(ボタン正解後)", "筋肉");
+        foreach (var (cup, method) in new[] { ("金カップ", "OnCupGold"), ("銀カップ", "OnCupSilver"), ("銅カップ", "OnCupBronze") })
+            s.Up(cup, "ひよこ無し:" + method, "-ひよこ有り:" + method);
         s.Item("卵(アイテム)");
         s.Item("ドアの鍵");
 
