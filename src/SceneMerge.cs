@@ -33,14 +33,9 @@ public static class SceneMerge
         return SceneManager.GetActiveScene().name;
     }
 
-    /// <summary>
-    /// "StageNN" の番号 (ステージ以外は 0)
-    /// </summary>
     public static int GetActiveSceneID()
     {
-        int id;
-        int.TryParse(GetActiveSceneName().Replace("Stage", string.Empty), out id);
-        return id;
+        return StageID(GetActiveSceneName());
     }
 
     /// <summary>
@@ -48,8 +43,17 @@ public static class SceneMerge
     /// </summary>
     public static int StageSceneCount()
     {
+        return BuildSceneNames().Select(StageID).DefaultIfEmpty().Max();
+    }
+
+    /// <summary>
+    /// "StageNN" の番号 (ステージ以外は 0)
+    /// </summary>
+    static int StageID(string scenename)
+    {
         int id;
-        return BuildSceneNames().Where(name => name.StartsWith("Stage")).Select(name => int.TryParse(name.Substring(5), out id) ? id : 0).DefaultIfEmpty(0).Max();
+        int.TryParse(scenename.Replace("Stage", string.Empty), out id);
+        return id;
     }
 
     /// <summary>

@@ -70,11 +70,12 @@ public static class Program
         var from = ScreenPoint(args[0]);
         if (from == null) return false;
         var to = from.Value + new Vector2(Number(args[1]), Number(args[2]));
+        float seconds = Number(args[3]);
         UnityHost.Touch(from.Value, TouchPhase.Began);
         UnityHost.Step();
         UnityHost.Touch(to, TouchPhase.Moved);
         UnityHost.Step();
-        for (float held = 0f; held < Number(args[3]); held += Time.deltaTime)
+        for (float held = 0f; held < seconds; held += Time.deltaTime)
         {
             UnityHost.Touch(to, TouchPhase.Stationary);
             UnityHost.Step();
