@@ -302,7 +302,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
     /// <param name="islock"></param>
     public void EventLock(ToolBarType toolbar, bool islock = true)
     {
-        if (!GetBgObj.IsColl) GetBgObj.IsColl = islock;
+        if (!GetUpScreen.IsUp) GetBgObj.IsColl = islock;
         GetUpScreen.IsColl = islock;
         GetUIManager.ToolBar.IsToolBarActive(toolbar, !islock);
         GetItem.IsItemColl(!islock);

@@ -150,7 +150,7 @@ public class GameStage13 : BaseGameManager {
     /// </summary>
     public void OnScissors() {
 
-        if (!Session.GetBoolean("はさみ左(アイテム)") && !Session.GetBoolean("はさみ右(アイテム)")) return;
+        if (!Session.GetBoolean("はさみ左(アイテム)") && !Session.GetBoolean("はさみ右(アイテム)") || ittemscissorss.Exists(scissors => scissors.IsActive)) return;
 
         GetItem.ItemUsed("はさみ左(アイテム)", "はさみ右(アイテム)");
 

@@ -102,7 +102,7 @@ public class GameStage15 : BaseGameManager {
     protected override void UpShowEvent(string upobjtag) {
 
         if (upobjtag == "三角コーン" && !corns[0].IsActive) 
-            if(!upobjtag.Contains("鍵"))
+            if(!corns[3].IsActive)
             {
                 corns[1].IsColl = true;
                 corns[2].IsActive = false;

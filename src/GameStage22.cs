@@ -77,7 +77,7 @@ public class GameStage22 : BaseGameManager
 		if( upobjtag == "ベッド" )
 		{
 			boxs.ForEach( box => box.IsActive = false );
-			boxs[0].IsActive = true;
+			boxs[ !Session.GetBoolean( "箱解錠", false ) ? 0 : !Session.GetBoolean( "重りゲット", false ) ? 1 : 2 ].IsActive = true;
 		}
 
 		base.UpShowEvent(upobjtag);
@@ -142,7 +142,7 @@ public class GameStage22 : BaseGameManager
 
 	public void OnDanbel()
 	{
-		if( !Session.GetBoolean( "ダンベル(アイテム)", false ) && !Session.GetBoolean( "重し(アイテム)", false ) ) return;
+		if( !Session.GetBoolean( "ダンベル(アイテム)", false ) && !Session.GetBoolean( "重し(アイテム)", false ) || !Session.GetBoolean( "重りゲット", false ) ) return;
 
 		GetItem.ItemUsed( "ダンベル(アイテム)", "重し(アイテム)" );
 		danbels[0].IsActive = false;

@@ -38,6 +38,14 @@ public class St20_Tenkey : Tenkey2DBase
         display_label.text = label;
     }
 
+    public override void PushedKeyClear()
+    {
+        base.PushedKeyClear();
+        label = string.Empty;
+        display_label.text = label;
+        hint.SetActive(true);
+    }
+
     protected override IEnumerator ITenkeyErrActive()
     {
         display_label.SetActive(false);
@@ -74,7 +82,7 @@ public class St20_Tenkey : Tenkey2DBase
     {
         base.OnEnable();
 
-        if (!tenkeysysteminfo[1].activeSelf)
+        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[1].activeSelf)
         {
             display_label.SetActive(true);
         }

@@ -100,6 +100,12 @@ public class St21_Tenkey : Tenkey2DBase
         }
     }
 
+    public override void PushedKeyClear()
+    {
+        base.PushedKeyClear();
+        while (tapcount > 0) displays[--tapcount].sprite2D = sprites[0];
+    }
+
     protected override IEnumerator ITenkeyErrActive()
     {
         displays.ForEach((display) => display.SetActive(false));
@@ -114,7 +120,7 @@ public class St21_Tenkey : Tenkey2DBase
     {
         base.OnEnable();
 
-        if (!tenkeysysteminfo[1].activeSelf)
+        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[1].activeSelf)
         {
             displays.ForEach((display) => display.SetActive(true));
         }

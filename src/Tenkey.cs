@@ -63,12 +63,12 @@ public class Tenkey : MonoBehaviour{
     public IEnumerator ITenkeyLampActive(TenkeyLamp index){
         if(tenkeylamps.Count == 0) yield break;
 
-        //エラーランプオン
-        SetLampActive(TenkeyLamp.Red, true);
+        //ランプオン
+        SetLampActive(index, true);
         yield return new WaitForSeconds(0.15f);
 
-        //エラーランプオフ
-        SetLampActive(TenkeyLamp.Red, false);
+        //ランプオフ
+        SetLampActive(index, false);
     }
 
     /// <summary>

@@ -196,6 +196,8 @@ namespace EscapeSystem
         /// <param name="axis"></param>
         void ItemUpObj(Vector2 axis)
         {
+            if (nowobj == null) return;
+
             Vector3 rote = upobjrote;
 
             if (nowobj.roteaxis.HasFlag(UpObj.RoteAxis.X)) rote.x += axis.x * 6f;
@@ -450,6 +452,10 @@ namespace EscapeSystem
                 {
                     upobjrote = nowobj.LocalRotation.eulerAngles;
                     manager.GetUIManager.ToolBar.JoyStickActive(upobj.upobjtype == UpObj.UpObjType.Item);
+                }
+                else
+                {
+                    manager.GetUIManager.ToolBar.JoyStickActive(false);
                 }
 
                 if (uporders.Contains(upobj))

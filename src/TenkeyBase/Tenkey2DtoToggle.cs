@@ -82,7 +82,7 @@ namespace TenkeyBase
 		/// </summary>
 		public virtual void PushedKeyClear()
 		{
-			pushedkeys.Clear();
+			for (int i = 0; i < pushedkeys.Count; i++) pushedkeys[i] = 0;
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace TenkeyBase
 		/// </summary>
 		protected virtual void OnEnable()
 		{
-			if (!tenkeyinfos[1].activeSelf)
+			if (tenkeyinfos.Count < 2 || !tenkeyinfos[1].activeSelf)
 			{
 				SetLampActive(TenkeySystemInfo.Err, false);
 				SetColl2DEnable(true);

@@ -39,9 +39,15 @@ namespace TenkeyBase
             display_label.text = label;
         }
 
+        public override void PushedKeyClear() {
+            base.PushedKeyClear();
+            label = string.Empty;
+            display_label.text = label;
+        }
+
         protected override void OnEnable() {
             base.OnEnable();
-            if(!tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) display_label.SetActive(true);
+            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) display_label.SetActive(true);
         }
 
         public override void SetLampActive(TenkeySystemInfo index, bool isactive) {
@@ -165,7 +171,7 @@ namespace TenkeyBase
         }
 
         protected virtual void OnEnable() {
-            if(!tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
+            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
                 SetLampActive(TenkeySystemInfo.Err, false);
                 SetColl2DEnable(true);
             }
@@ -265,6 +271,11 @@ namespace TenkeyBase
             }
         }
 
+        public override void PushedKeyClear() {
+            base.PushedKeyClear();
+            while(tapcount > 0) displays[--tapcount].sprite2D = sprites[0];
+        }
+
         protected override IEnumerator ITenkeyErrActive() {
             displays.ForEach(delegate(UI2DSprite display) {
                 ((UIBasicSprite)display).SetActive(false);
@@ -277,7 +288,7 @@ namespace TenkeyBase
 
         protected override void OnEnable() {
             base.OnEnable();
-            if(!tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
+            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
                 displays.ForEach(delegate(UI2DSprite display) {
                     ((UIBasicSprite)display).SetActive(true);
                 });

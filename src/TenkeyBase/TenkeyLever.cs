@@ -145,7 +145,7 @@ namespace TenkeyBase
 		/// </summary>
 		protected virtual void OnEnable()
 		{
-			if (!tenkeyinfos[1].activeSelf)
+			if (tenkeyinfos.Count < 2 || !tenkeyinfos[1].activeSelf)
 			{
 				SetLampActive(TenkeySystemInfo.Err, false);
 				SetColl2DEnable(true);

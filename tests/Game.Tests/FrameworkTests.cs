@@ -84,6 +84,15 @@ public class FrameworkTests : GameTest
             }
             CloseAll();
         }
+
+        // 家具の参照でコライダーを切ると、その家具はタップを受けない
+        var refs = M.GetComponent<ObjReferenceGroup>();
+        refs.GetWhiteShelf.IsColl2D = refs.GetRoomTV.IsColl2D = refs.GetSofa.IsColl2D = false;
+        View("01");
+        Tap("白い棚");
+        View("03");
+        Tap("TV", "ソファ");
+        Assert.Equal("-", Open);
     }
 
     [Fact]

@@ -62,6 +62,8 @@ public abstract class GameTest : IDisposable
     protected static bool Shown(string upobj, string tag) { return Up(upobj, tag).IsActive; }
     protected static UpObjEvent Up(string upobj, string tag) { return M.GetUpScreen.GetUpObjEvent(upobj, tag); }
     protected static BgObjEvent Bg(string view, string tag) { return M.GetBgObj.GetBgObjEvent(view, tag); }
+    /// <summary>テンキーの入力を消す (PushedKeyClear)</summary>
+    protected static void ClearTenkey() { M.GetUpScreen.GetUpObjComponent<TenkeyBase.Tenkey2DBase>("テンキー").PushedKeyClear(); }
     protected static bool Lamp(string name) { return M.GetUpScreen.GetUpObj("テンキー").transform.Find(name).gameObject.activeSelf; }
     /// <summary>持っているアイテム (* は選択中)</summary>
     protected static string Items { get { return string.Join(" ", M.GetItem.Items.Select(i => i.UpObjTag + (Session.GetBoolean(i.UpObjTag) ? "*" : ""))); } }

@@ -47,7 +47,9 @@ public class Stage01To05Tests : GameTest
         Start("Stage03");
         var display = M.GetUpScreen.GetUpObj("テンキー").GetComponentInChildren<UILabel>(true);
 
-        Taps("テンキー 1 2 3 Enter");
+        Taps("テンキー 9 9");
+        ClearTenkey();
+        Taps("1 2 3 Enter");
         Assert.True(Lamp("エラーランプ"));
         Taps("4");
         Assert.Equal("123", display.text);   // 点灯中はキーが効かない

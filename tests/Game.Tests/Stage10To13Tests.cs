@@ -150,6 +150,11 @@ public class Stage10To13Tests : GameTest
 
         Tap("ベッド", "コンセント", "はさみ(左)");
         CloseAll();
+        Slot("はさみ左(アイテム)");
+        Slot("はさみ左(アイテム)");
+        Tap("はさみ左");   // 間違い: 左だけでは合わない
+        Assert.Equal("はさみ左(アイテム)", M.GetUpScreen.GetUpScreenName);
+        CloseAll();
         Tap("RightArrow", "白い棚", "白い棚の引き出し(開ける)", "白い棚の引き出し(俯瞰)");
         Press("000011111122222334445");   // キー 0–6 の状態 4,6,5,2,3,1,0
         Tap("OK");

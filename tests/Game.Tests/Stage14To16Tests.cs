@@ -56,6 +56,9 @@ public class Stage14To16Tests : GameTest
         Tap("ボルト無し", "鍵有り");
         Assert.True(Shown("三角コーン(ボルト無し)") && !Shown("三角コーン(ボルト有り)"));
         Assert.Equal("ドアの鍵", M.GetItem.Items.Single().UpObjTag);
+        CloseAll();
+        Tap("三角コーン(ボルト無し)");   // 鍵を取った後に開き直しても、コーンはもうタップを受けない
+        Assert.False(Up("三角コーン", "ボルト無し").IsColl);
         Escape(15, "LeftArrow", "LeftArrow", "Slot1");
     }
 

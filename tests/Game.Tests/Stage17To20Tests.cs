@@ -54,7 +54,9 @@ public class Stage17To20Tests : GameTest
         Assert.True(Bg("02", "カップ(ボール無し)").IsActive);
         Assert.Equal("ボール(アイテム)", M.GetUpScreen.GetUpScreenName);
         CloseAll();
-        Tap("LeftArrow", "テンキー", "4", "3", "1", "5", "Enter");   // 間違い: エラーランプ、キーは止まる
+        Tap("LeftArrow", "テンキー", "9", "9");
+        ClearTenkey();
+        Tap("4", "3", "1", "5", "Enter");   // 間違い: エラーランプ、キーは止まる
         Assert.True(Lamp("エラー"));
         Assert.False(Up("テンキー", "4").IsColl);
         UnityHost.Run(0.5f);
@@ -106,7 +108,9 @@ public class Stage17To20Tests : GameTest
         Tap("Slot2", "Slot2", "キウイ上");   // 2 個のキウイの上の半分のアップ
         Assert.Equal("キウイ上(アイテム)", M.GetUpScreen.GetUpScreenName);
         CloseAll();
-        Tap("LeftArrow", "テンキー", "4", "3", "5", "5", "Enter");   // 間違い: 表示が消えてエラーランプ
+        Tap("LeftArrow", "テンキー", "9");
+        ClearTenkey();
+        Tap("4", "3", "5", "5", "Enter");   // 間違い: 表示が消えてエラーランプ
         var label = M.GetUpScreen.GetUpObj("テンキー").transform.Find("表示").GetComponent<UILabel>();
         Assert.True(Lamp("エラー"));
         Assert.False(label.gameObject.activeSelf);

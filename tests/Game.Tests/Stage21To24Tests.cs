@@ -16,7 +16,9 @@ public class Stage21To24Tests : GameTest
         Assert.False(Shown("TV", "監視カメラ(左上)"));
 
         // 8 7 5 (= 208) は間違い: ランプの間はキーが効かない。2 を足すと 210
-        Taps("Close RightArrow RightArrow テンキー 8 7 5 Enter");
+        Taps("Close RightArrow RightArrow テンキー 9 9");
+        ClearTenkey();
+        Taps("8 7 5 Enter");
         Assert.True(Lamp("エラーランプ"));
         Taps("2");
         Assert.False(Lamp("エラーランプ"));
@@ -32,20 +34,24 @@ public class Stage21To24Tests : GameTest
     public void Stage22_ToggleKeys2010OpenTheBox_DumbbellAndWeightOnTheStatueOpenTheDrawer()
     {
         Start("Stage22");
-        // 押すたびに判定: 0 と 2 を押しただけ (1 0 1 0) では開かない
-        Taps("LeftArrow ベッド 箱 テンキー 0 2");
+        Taps("LeftArrow LeftArrow TV ダンベル(アイテム) 追加");   // 間違い: 重しを持たずに足しても完成しない
+        Assert.False(Shown("ダンベル(アイテム)", "重し"));
+
+        // 押すたびに判定: 0 と 2 を押しただけ (1 0 1 0) では開かない。入力を消すと 0 0 0 0 から
+        Taps("Close RightArrow ベッド 箱 テンキー 0 2");
         Assert.True(Shown("箱", "テンキー"));
         Assert.False(Lamp("正解ランプ"));
-        Taps("0");
+        M.GetUpScreen.GetUpObjComponent<TenkeyBase.Tenkey2DtoToggle>("テンキー").PushedKeyClear();
+        Taps("0 0 2");
         Assert.True(Lamp("正解ランプ"));
         UnityHost.Run(1f);
         Assert.Equal("箱", M.GetUpScreen.GetUpScreenName);
         Taps("ダンベル有り");
         Assert.True(Shown("箱", "ダンベル無し"));
-        Assert.Equal("重し(アイテム)*", Items);
+        Assert.Equal("ダンベル(アイテム) 重し(アイテム)*", Items);
 
         // ダンベルを筋肉に置き、重しを足す
-        Taps("Close LeftArrow TV ダンベル(アイテム) Close LeftArrow LeftArrow 白い棚 筋肉アップ Slot2 ダンベル置き場");
+        Taps("Close RightArrow 白い棚 筋肉アップ Slot1 ダンベル置き場");
         Assert.True(Shown("筋肉", "ダンベル(未完成)"));
         Assert.Equal("重し(アイテム)", Items);
         Taps("Slot1 ダンベル(未完成)");

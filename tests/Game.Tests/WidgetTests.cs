@@ -244,6 +244,11 @@ public class WidgetTests : GameTest
         Assert.True(!lamps[0].activeSelf && colls.All(c => c.enabled));
         pad.SetLampActive(TenkeySystemInfo.Success, true);
         Assert.True(lamps[1].activeSelf && colls.All(c => !c.enabled));
+
+        Set(pad, "tenkeyinfos", new List<GameObject>());   // ランプ無しでも、表示し直すとキーが戻る
+        pad.gameObject.SetActive(false);
+        pad.gameObject.SetActive(true);
+        Assert.True(colls.All(c => c.enabled));
     }
 
     [Fact]

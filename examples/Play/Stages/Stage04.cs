@@ -6,6 +6,7 @@ public static class Stage04
     {
         var s = new StageBuilder<GameStage04>();
         s.Room("02", "黒い棚", "-筋肉", "-筋肉の氷像置いた");   // 黒い棚はこのステージでは 02 (半開きの後に 02 へ戻る)
+        s.View("04").Find("黒い棚").gameObject.SetActive(false);
         foreach (var up in new[] { "白い棚", "白い棚の引き出し(俯瞰)" }) s.Up(up, "筋肉取得:OnGetKinniku", "-筋肉取得後");
         s.Item("筋肉の像(アイテム)", "表:OnKinnikuFront", "-裏(蓋有り):OnKinnikuLidOpen", "-裏(蓋無し):OnKinnikuLidClose", "-裏(水入り):OnKinnikuLidClose", "-裏(氷入り):OnGetIcekinniku");
         s.Item("筋肉の氷像(アイテム)");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using EscapeSystem.ObjReferenceInterface;
 
@@ -31,6 +32,7 @@ namespace EscapeSystem.ObjReference
         public void Init(BaseGameManager _manager)
         {
             manager = _manager;
+            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "ベッド").Select(obj => obj.GetColl2D).FirstOrDefault();
 
             upcushions.Add(manager.GetUpScreen.GetUpObjEvent("ベッド", "ベッドのクッション"));
             upcushions.Add(manager.GetUpScreen.GetUpObjEvent("ベッド", "クッション(上げる)"));

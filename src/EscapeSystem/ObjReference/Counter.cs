@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 
@@ -21,6 +22,7 @@ namespace EscapeSystem.ObjReference {
         // ------------------------------
         public void Init(BaseGameManager _manager){
             manager = _manager;
+            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "カウンター").Select(obj => obj.GetColl2D).FirstOrDefault();
             manager.GetCommonMethod.SetEvent("カウンター", new MethodEvent(OnCounter));
             manager.GetCommonMethod.SetEvent("カウンターの椅子", new MethodEvent(OnChair));
             manager.GetCommonMethod.SetEvent("カウンターの棚", new MethodEvent(OnShelf));

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 namespace EscapeSystem.ObjReference
@@ -19,6 +20,7 @@ namespace EscapeSystem.ObjReference
         public void Init(BaseGameManager _manager)
         {
             manager = _manager;
+            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "絵画").Select(obj => obj.GetColl2D).FirstOrDefault();
 
             manager.GetCommonMethod.SetEvent("絵画", OnPainting);
             manager.GetCommonMethod.SetEvent("左の絵画", OnPaintingLeft);

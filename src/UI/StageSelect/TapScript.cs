@@ -77,7 +77,7 @@ namespace UI.StageSelect{
 			
 			var audio = AudioController.Play ("UI_Btn");
 
-			yield return new WaitForSeconds (audio.clipLength);
+			yield return new WaitForSeconds ((audio != null) ? audio.clipLength : 0.2f);
 
 			CameraFade.IsFadeLock = true;
 			yield return CameraFade.Trans (0.25f, scenename);
