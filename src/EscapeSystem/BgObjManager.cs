@@ -79,6 +79,11 @@ namespace EscapeSystem {
 			return bgobjevent;
 		}
 
+		//どのグループでも、イベントタグの最初のオブジェクトの2Dコライダー (無ければ null)
+		public Collider2D GetBgObjColl2D(string eventtag) {
+			return groups.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == eventtag).Select(obj => obj.GetColl2D).FirstOrDefault();
+		}
+
 		//ロケーションの背景の色
 		public void SetBgColor(string location, Color color) {
 			groups.Where(group => group.Location == location).ToList().ForEach(group => group.BackGroundSprite.color = color);

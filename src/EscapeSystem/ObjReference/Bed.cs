@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using EscapeSystem.ObjReferenceInterface;
 
@@ -32,7 +31,7 @@ namespace EscapeSystem.ObjReference
         public void Init(BaseGameManager _manager)
         {
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "ベッド").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("ベッド");
 
             upcushions.Add(manager.GetUpScreen.GetUpObjEvent("ベッド", "ベッドのクッション"));
             upcushions.Add(manager.GetUpScreen.GetUpObjEvent("ベッド", "クッション(上げる)"));

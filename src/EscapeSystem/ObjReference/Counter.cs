@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 
@@ -22,7 +21,7 @@ namespace EscapeSystem.ObjReference {
         // ------------------------------
         public void Init(BaseGameManager _manager){
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "カウンター").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("カウンター");
             manager.GetCommonMethod.SetEvent("カウンター", new MethodEvent(OnCounter));
             manager.GetCommonMethod.SetEvent("カウンターの椅子", new MethodEvent(OnChair));
             manager.GetCommonMethod.SetEvent("カウンターの棚", new MethodEvent(OnShelf));

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 namespace EscapeSystem.ObjReference {
@@ -46,7 +45,7 @@ namespace EscapeSystem.ObjReference {
 
         public void Init(BaseGameManager _manager) {
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "冷蔵庫").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("冷蔵庫");
             updoors.Add(manager.GetUpScreen.GetUpObjEvent("冷蔵庫", "冷蔵庫の上扉"));
             updoors.Add(manager.GetUpScreen.GetUpObjEvent("冷蔵庫", "冷蔵庫の下扉"));
             updoors.Add(manager.GetUpScreen.GetUpObjEvent("冷蔵庫", "冷蔵庫の上扉(開いてる状態)"));

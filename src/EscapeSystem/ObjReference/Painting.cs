@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 namespace EscapeSystem.ObjReference
@@ -20,7 +19,7 @@ namespace EscapeSystem.ObjReference
         public void Init(BaseGameManager _manager)
         {
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "絵画").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("絵画");
 
             manager.GetCommonMethod.SetEvent("絵画", OnPainting);
             manager.GetCommonMethod.SetEvent("左の絵画", OnPaintingLeft);

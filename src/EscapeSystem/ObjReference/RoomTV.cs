@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 namespace EscapeSystem.ObjReference {
@@ -20,7 +19,7 @@ namespace EscapeSystem.ObjReference {
         // ------------------------------
         public void Init(BaseGameManager _manager){
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "TV").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("TV");
             manager.GetCommonMethod.SetEvent("TV", new MethodEvent(OnTV));
         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Linq;
 using EscapeSystem.ObjReferenceInterface;
 
 namespace EscapeSystem.ObjReference {
@@ -25,7 +24,7 @@ namespace EscapeSystem.ObjReference {
         // ------------------------------
         public void Init(BaseGameManager _manager){
             manager = _manager;
-            coll2d = manager.GetBgObj.GroupList.SelectMany(group => group.EventList).Where(obj => obj.GetEventTag == "ソファ").Select(obj => obj.GetColl2D).FirstOrDefault();
+            coll2d = manager.GetBgObj.GetBgObjColl2D("ソファ");
             cushions.Add(manager.GetUpScreen.GetUpObjEvent("ソファ", "ソファのクッション"));
             cushions.Add(manager.GetUpScreen.GetUpObjEvent("ソファ", "クッション(移動した状態)"));
             cushions.ForEach(delegate(UpObjEvent cushion) {
