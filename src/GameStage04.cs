@@ -381,15 +381,15 @@ public class GameStage04 : BaseGameManager
 				// background change.
 				GetBgObj.ActiveStage("部屋", "01");
 
-				GetObjReference.GetEscapeDoor.SetHalfOpen(DoorHaflFinish);
+				GetObjReference.GetEscapeDoor.SetHalfOpen(DoorHalfFinish);
 			});
 		}
 	}
 
 	/// <summary>
-	/// Doors the hafl finish.
+	/// Doors the half finish.
 	/// </summary>
-	private void DoorHaflFinish()
+	private void DoorHalfFinish()
 	{
 		CoroutineCommon.Wait(0.5f, () => {
 			// any click hold.

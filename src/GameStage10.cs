@@ -11,7 +11,7 @@ public class GameStage10:BaseGameManager
     List<UpObjEvent> updoorkeys = new List<UpObjEvent>();
 
     //懐中電灯
-    List<IObjEvent> itemlisghts = new List<IObjEvent>();
+    List<IObjEvent> itemlights = new List<IObjEvent>();
     List<UpObjEvent> uplights = new List<UpObjEvent>();
 
     //スティック
@@ -38,8 +38,8 @@ public class GameStage10:BaseGameManager
         tenkeys.Add(GetBgObj.GetBgObjEvent("01", "テンキー(ブロック有り)"));
         tenkeys.Add(GetUpScreen.GetUpObjEvent("テンキー", "ブロック(無し)"));
         tenkeys.Add(GetUpScreen.GetUpObjEvent("テンキー", "ブロック(有り)"));
-        itemlisghts.Add(GetBgObj.GetBgObjEvent("02", "懐中電灯"));
-        itemlisghts.Add(GetUpScreen.GetUpObjEvent("ベッド", "懐中電灯"));
+        itemlights.Add(GetBgObj.GetBgObjEvent("02", "懐中電灯"));
+        itemlights.Add(GetUpScreen.GetUpObjEvent("ベッド", "懐中電灯"));
         uplights.Add(GetUpScreen.GetUpObjEvent("懐中電灯(アイテム)", "OFF"));
         uplights.Add(GetUpScreen.GetUpObjEvent("懐中電灯(アイテム)", "ON"));
         itemstick = GetUpScreen.GetUpObjEvent("TV", "スティック");
@@ -82,9 +82,9 @@ public class GameStage10:BaseGameManager
     //懐中電灯ゲット
     public void OnGetLight()
     {
-        itemlisghts.ForEach((itemlisght) =>
+        itemlights.ForEach((itemlight) =>
         {
-            itemlisght.SetActive(false);
+            itemlight.SetActive(false);
         });
         GetItem.ItemGet("St10_Item_Light_Off","懐中電灯(アイテム)");
         GetUpScreen.Show("懐中電灯(アイテム)", true);

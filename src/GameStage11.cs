@@ -275,13 +275,13 @@ public class GameStage11:BaseGameManager {
             {
                 if (Session.GetBoolean("カップ麺にお湯入れた", false) && Session.GetBoolean("フォーク(アイテム)", false))
                 {
-                    var fork = AudioController.Play("Noodle");
+                    var audio = AudioController.Play("Noodle");
                     bgeffect.SetActive(false);
                     nonnoodle.IsActive = true;
 
                     EventLock(UI.ToolBarType.All, true);
 
-                    CoroutineCommon.Wait(fork.clipLength + 0.5f, () =>
+                    CoroutineCommon.Wait(audio.clipLength + 0.5f, () =>
                     {
                         EventLock(UI.ToolBarType.All, false);
 

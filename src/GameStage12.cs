@@ -19,7 +19,7 @@ public class GameStage12 : BaseGameManager
     List<IObjEvent> itemglasss = new List<IObjEvent>();
 
     //　引き出しに有るグラス
-    List<IObjEvent> whiteshlefs = new List<IObjEvent>();
+    List<IObjEvent> whiteshelfs = new List<IObjEvent>();
 
     //　ダイヤルセット
     GlassDial dial;
@@ -75,8 +75,8 @@ public class GameStage12 : BaseGameManager
         updoorkeys.Add(GetUpScreen.GetUpObjEvent("壁", "ドアの鍵"));
 
         //白い棚
-        whiteshlefs.Add(GetUpScreen.GetUpObjEvent("白い棚", "グラス有り"));
-        whiteshlefs.Add(GetUpScreen.GetUpObjEvent("白い棚の引き出し(俯瞰)", "グラス有り"));
+        whiteshelfs.Add(GetUpScreen.GetUpObjEvent("白い棚", "グラス有り"));
+        whiteshelfs.Add(GetUpScreen.GetUpObjEvent("白い棚の引き出し(俯瞰)", "グラス有り"));
 
     }
 
@@ -231,9 +231,9 @@ public class GameStage12 : BaseGameManager
             return;
 
         AudioController.Play("Put");
-        whiteshlefs.ForEach((whiteshlef) =>
+        whiteshelfs.ForEach((whiteshelf) =>
         {
-            whiteshlef.IsActive = true;
+            whiteshelf.IsActive = true;
         });
 
         //アイテム消去・ダイヤルセット消去

@@ -17,7 +17,7 @@ public class GameStage13 : BaseGameManager {
 
     private IObjEvent itemrimocon;                                              //TVリモコンアイテム
 
-    private List<IObjEvent> ittemscissorss = new List<IObjEvent>();             //はさみアイテム
+    private List<IObjEvent> itemscissors = new List<IObjEvent>();             //はさみアイテム
 
     private IObjEvent tvcm;                                                     //TVcm
 
@@ -36,8 +36,8 @@ public class GameStage13 : BaseGameManager {
 
         itemrimocon = GetUpScreen.GetUpObjEvent("ソファ", "TVリモコン(アイテム)");
 
-        ittemscissorss.Add(GetUpScreen.GetUpObjEvent("コンセント", "はさみ(左)"));
-        ittemscissorss.Add(GetUpScreen.GetUpObjEvent("白い棚の引き出し(俯瞰)", "はさみ(右)"));
+        itemscissors.Add(GetUpScreen.GetUpObjEvent("コンセント", "はさみ(左)"));
+        itemscissors.Add(GetUpScreen.GetUpObjEvent("白い棚の引き出し(俯瞰)", "はさみ(右)"));
 
         tvcm = GetUpScreen.GetUpObjEvent("TV", "CM");
 
@@ -126,7 +126,7 @@ public class GameStage13 : BaseGameManager {
     #region はさみ左
     public void OnGetScissorsLeft() {
 
-        ittemscissorss[0].IsActive = false;
+        itemscissors[0].IsActive = false;
 
         GetItem.ItemGet("St13_Item_Scissor_01", "はさみ左(アイテム)");
         GetUpScreen.Show("はさみ左(アイテム)");
@@ -137,7 +137,7 @@ public class GameStage13 : BaseGameManager {
     #region はさみ右
     public void OnGetScissorsRight() {
 
-        ittemscissorss[1].IsActive = false;
+        itemscissors[1].IsActive = false;
 
         GetItem.ItemGet("St13_Item_Scissor_02", "はさみ右(アイテム)");
         GetUpScreen.Show("はさみ右(アイテム)");
@@ -150,7 +150,7 @@ public class GameStage13 : BaseGameManager {
     /// </summary>
     public void OnScissors() {
 
-        if (!Session.GetBoolean("はさみ左(アイテム)") && !Session.GetBoolean("はさみ右(アイテム)") || ittemscissorss.Exists(scissors => scissors.IsActive)) return;
+        if (!Session.GetBoolean("はさみ左(アイテム)") && !Session.GetBoolean("はさみ右(アイテム)") || itemscissors.Exists(scissors => scissors.IsActive)) return;
 
         GetItem.ItemUsed("はさみ左(アイテム)", "はさみ右(アイテム)");
 
@@ -204,9 +204,9 @@ public class GameStage13 : BaseGameManager {
 
             GetUpScreen.SelectShow("TV");
 
-            var a = AudioController.Play("Btn");
+            var audio = AudioController.Play("Btn");
 
-            CoroutineCommon.Wait(a.clipLength + 0.5f, () => {
+            CoroutineCommon.Wait(audio.clipLength + 0.5f, () => {
 
                 if (!Session.GetBoolean("TVつけた")) Session.SetBoolean("TVつけた", true);
                 tvcm.IsActive = true;

@@ -282,11 +282,11 @@ public class GameStage15 : BaseGameManager {
         //レンチを選択してないなら処理しない、
         if (!Session.GetBoolean("レンチ(アイテム)")) return;
        
-        var a = AudioController.Play("Tenkey_Btn");
+        var audio = AudioController.Play("Tenkey_Btn");
 
         EventLock(UI.ToolBarType.All, true);
 
-        CoroutineCommon.Wait(a.clipLength + 0.5f, () => {
+        CoroutineCommon.Wait(audio.clipLength + 0.5f, () => {
 
             EventLock(UI.ToolBarType.All, false);
             GetItem.ItemUsed("レンチ(アイテム)");

@@ -16,7 +16,7 @@ public class GameStage23 : BaseGameManager
     private List<GameObject> dartsclovers = new List<GameObject>();
     private List<GameObject> dartsdaias = new List<GameObject>();
     private List<GameObject> dartsspades = new List<GameObject>();
-    private List<ItemInfo> dartsinfosv = new List<ItemInfo>();
+    private List<ItemInfo> dartsinfos = new List<ItemInfo>();
     private List<UpObjEvent> updoorkeys = new List<UpObjEvent>();
     private List<IObjEvent> itemdarts = new List<IObjEvent>();
 
@@ -54,10 +54,10 @@ public class GameStage23 : BaseGameManager
             dartsspades.Add(temps[i].gameObject);
         }
 
-        dartsinfosv.Add(new ItemInfo("St23_Item_Darts_Hart", "ハートのダーツ(アイテム)"));
-        dartsinfosv.Add(new ItemInfo("St23_Item_Darts_Clover", "クローバーのダーツ(アイテム)"));
-        dartsinfosv.Add(new ItemInfo("St23_Item_Darts_Daia", "ダイアのダーツ(アイテム)"));
-        dartsinfosv.Add(new ItemInfo("St23_Item_Darts_Spade", "スペードのダーツ(アイテム)"));
+        dartsinfos.Add(new ItemInfo("St23_Item_Darts_Hart", "ハートのダーツ(アイテム)"));
+        dartsinfos.Add(new ItemInfo("St23_Item_Darts_Clover", "クローバーのダーツ(アイテム)"));
+        dartsinfos.Add(new ItemInfo("St23_Item_Darts_Daia", "ダイアのダーツ(アイテム)"));
+        dartsinfos.Add(new ItemInfo("St23_Item_Darts_Spade", "スペードのダーツ(アイテム)"));
 
         itemdarts.Add(GetBgObj.GetBgObjEvent("04", "グラス(ダーツ有り)"));
         itemdarts.Add(GetBgObj.GetBgObjEvent("04", "グラス(ダーツ無し)"));
@@ -105,8 +105,8 @@ public class GameStage23 : BaseGameManager
     public void OnGetDarts()
     {
         itemdarts.ForEach(itemdart => itemdart.IsActive = itemdart.SearchTag.Contains("無し"));
-        for (int i = 0; i < dartsinfosv.Count; i++) {
-            GetItem.ItemGet(dartsinfosv[i]);
+        for (int i = 0; i < dartsinfos.Count; i++) {
+            GetItem.ItemGet(dartsinfos[i]);
         }
         GetUpScreen.Show("ダーツ4本");
     }
@@ -174,7 +174,7 @@ public class GameStage23 : BaseGameManager
 
         if (itemindex != -1) {
             AudioController.Play("Btn");
-            ItemInfo info = dartsinfosv[itemindex];
+            ItemInfo info = dartsinfos[itemindex];
             GetItem.ItemUsed(info.UpObjTag);
             if (info.UpObjTag.Contains("ハート")) {
                 dartsharts[index].SetActive(true);
@@ -213,7 +213,7 @@ public class GameStage23 : BaseGameManager
             }
 
             if (itemindex != -1) {
-                ItemInfo info = dartsinfosv[itemindex];
+                ItemInfo info = dartsinfos[itemindex];
                 GetItem.ItemGet(info.ItemName, info.UpObjTag);
                 GetUpScreen.Show(info.UpObjTag);
             }

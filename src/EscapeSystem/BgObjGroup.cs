@@ -115,10 +115,10 @@ namespace EscapeSystem {
 
 		//オブジェクトのリストに追加する
 		private void AddList(Transform obj) {
-			var dom = obj.GetComponent<BgObjEvent>();
-			if(dom != null && !list.Contains(dom)) {
-				dom.Init();
-				list.Add(dom);
+			var objevent = obj.GetComponent<BgObjEvent>();
+			if(objevent != null && !list.Contains(objevent)) {
+				objevent.Init();
+				list.Add(objevent);
 			}
 		}
 	}

@@ -81,7 +81,7 @@ namespace EscapeSystem
         /// <summary>
         /// エディター機能 子のイベントを登録
         /// </summary>
-        public void EdiotrInit()
+        public void EditorInit()
         {
             upobjevents = GetComponentsInChildren<UpObjEvent>(true).ToList();
         }
@@ -102,7 +102,7 @@ namespace EscapeSystem
         /// <param name="objevents"></param>
         public void NGUIInit(List<UpScreenManager.PrefabObj.ObjEvent> objevents)
         {
-            EdiotrInit();
+            EditorInit();
             foreach (var objevent in objevents)
             {
                 UpObjEvent upobjevent = GetUp3DObjEvent(objevent.objeventtag);

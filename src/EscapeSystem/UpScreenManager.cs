@@ -150,7 +150,7 @@ namespace EscapeSystem
         /// <summary>
         /// エディター機能
         /// </summary>
-        public void EdiotrInit()
+        public void EditorInit()
         {
             for (int i = 0; i < prefabs.Count; i++)
             {
@@ -160,7 +160,7 @@ namespace EscapeSystem
 
                     if (upobj != null)
                     {
-                        upobj.EdiotrInit();
+                        upobj.EditorInit();
                     }
                 }
             }
@@ -485,7 +485,7 @@ namespace EscapeSystem
         public void SelectShow(string upobjtag)
         {
             //一度すべてのアップ画面を消す
-            bool iserr = false;
+            bool isfound = false;
 
             if (!string.IsNullOrEmpty(upobjtag))
             {
@@ -496,13 +496,13 @@ namespace EscapeSystem
                     if (obj.upobjtag == upobjtag)
                     {
                         Show(upobjtag);
-                        iserr = true;
+                        isfound = true;
                         break;
                     }
                 }
             }
 
-            if (!iserr)
+            if (!isfound)
             {
                 AllClose();
             }

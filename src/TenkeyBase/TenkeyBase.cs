@@ -227,8 +227,8 @@ namespace TenkeyBase
 
         public override void Init(PushedKeyCheck pushedevent) {
             base.Init(pushedevent);
-            var datadp = display.GetAllChildren<UI2DSprite>(true);
-            datadp.ForEach(temp => {
+            var children = display.GetAllChildren<UI2DSprite>(true);
+            children.ForEach(temp => {
                 displays.Add(temp);
             });
             tapcount = 0;

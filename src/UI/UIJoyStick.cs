@@ -123,13 +123,13 @@ namespace UI
 				return;
 			}
 
-			Vector3 intervalize = ui_camera.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 touchpoint = ui_camera.ScreenToWorldPoint(Input.mousePosition);
 
-			JoyStickInfo.position = intervalize;
+			JoyStickInfo.position = touchpoint;
 
-			float radium = Vector3.Distance(Vector3.zero, JoyStickInfo.localPosition);
+			float radius = Vector3.Distance(Vector3.zero, JoyStickInfo.localPosition);
 
-			if(radium > maxradius)
+			if(radius > maxradius)
 			{
 				float angle = CalcRadian(Vector3.zero, JoyStickInfo.localPosition);
 

@@ -54,7 +54,7 @@ namespace UI
 			set { if(body != null) { body.SetActive(value); } }
 		}
 
-		public bool IsAnswewr
+		public bool IsAnswer
 		{
 			get;
 			private set;
@@ -80,7 +80,7 @@ namespace UI
 
 			stagenumber_label.text = manager.GetUIManager.ToolBar.Topbar.StageNumberLabel;
 
-			IsAnswewr = false;
+			IsAnswer = false;
 
 			stageid = SceneMerge.GetActiveSceneID();
 
@@ -167,7 +167,7 @@ namespace UI
 			}
 			else
 			{
-				if(IsAnswewr == false)
+				if(IsAnswer == false)
 				{
 					hintview.IsActive = false;
 
@@ -184,7 +184,7 @@ namespace UI
 				}
 				else
 				{
-					IsAnswewr = false;
+					IsAnswer = false;
 
 					hintview.InfoLabel = "ヒント";
 
@@ -269,7 +269,7 @@ namespace UI
 
 			AudioController.Play("UI_Btn");
 
-			IsAnswewr = true;
+			IsAnswer = true;
 
 			hintview.InfoLabel = "答え";
 			

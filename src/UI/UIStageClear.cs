@@ -33,9 +33,9 @@ namespace UI
 		{
 			manager = _manager;
 
-			string title = SceneMerge.GetActiveSceneName().Replace("Stage", string.Empty);
+			string numstr = SceneMerge.GetActiveSceneName().Replace("Stage", string.Empty);
 
-			int.TryParse(title, out stageid);
+			int.TryParse(numstr, out stageid);
 		}
 
 		/// <summary>
@@ -48,9 +48,9 @@ namespace UI
 			StartCoroutine(ActTransmission.DataTransmission.LogToServer(false, new []{post}));
 			
 			// 解放
-			string hakutukey = PublicMethod.StringBuild("ステージ", (stageid + 1), "_解放");
+			string unlockkey = PublicMethod.StringBuild("ステージ", (stageid + 1), "_解放");
 			
-			PlayerPrefs.SetInt(hakutukey, 1);
+			PlayerPrefs.SetInt(unlockkey, 1);
 
 			// クリア
 			string clearkey = PublicMethod.StringBuild("ステージ", stageid, "_クリア");

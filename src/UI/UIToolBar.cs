@@ -97,13 +97,13 @@ namespace UI
 		{
 			if(arrowactiontype == ArrowActionType.Select)
 			{
-				bool bgbool = bgcounts["Now"] > bgcounts["Min"];
+				bool isleft = bgcounts["Now"] > bgcounts["Min"];
 
-				bool itembool = bgcounts["Now"] < bgcounts["Max"];
+				bool isright = bgcounts["Now"] < bgcounts["Max"];
 
-				bottombar.IsArrowActive(UIBottombar.ArrowType.Left, bgbool);
+				bottombar.IsArrowActive(UIBottombar.ArrowType.Left, isleft);
 
-				bottombar.IsArrowActive(UIBottombar.ArrowType.Right, itembool);
+				bottombar.IsArrowActive(UIBottombar.ArrowType.Right, isright);
 			}
 			else
 			{
@@ -208,7 +208,7 @@ namespace UI
 		/// </summary>
 		private void ArrowAction(bool normal)
 		{
-			UIBottombar.ArrowType oppar;
+			UIBottombar.ArrowType opposite;
 
 			UIBottombar.ArrowType other;
 		
@@ -223,11 +223,11 @@ namespace UI
 			
 			if(arrowactiontype == ArrowActionType.Select)
 			{
-				oppar = normal == false ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
+				opposite = normal == false ? UIBottombar.ArrowType.Right : UIBottombar.ArrowType.Left;
 
 				other = normal == false ? UIBottombar.ArrowType.Left : UIBottombar.ArrowType.Right;
 
-				bottombar.IsArrowActive(oppar, true);
+				bottombar.IsArrowActive(opposite, true);
 
 				if(normal == true)
 				{

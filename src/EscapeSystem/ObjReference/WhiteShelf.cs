@@ -22,7 +22,7 @@ namespace EscapeSystem.ObjReference
             coll2d = manager.GetBgObj.GetBgObjColl2D("白い棚");
 
             manager.GetCommonMethod.SetEvent("白い棚", OnWhiteShelf);
-            manager.GetCommonMethod.SetEvent("白い棚の引き出し(開ける)", OnOpneDrawer);
+            manager.GetCommonMethod.SetEvent("白い棚の引き出し(開ける)", OnOpenDrawer);
             manager.GetCommonMethod.SetEvent("白い棚の引き出し(俯瞰)", OnOverDrawer);
         }
 
@@ -43,7 +43,7 @@ namespace EscapeSystem.ObjReference
         /// <summary>
         /// 引き出し("開ける"表示)
         /// </summary>
-        public void OnOpneDrawer()
+        public void OnOpenDrawer()
         {
             manager.GetUpScreen.Show("白い棚の引き出し(開ける)");
         }
