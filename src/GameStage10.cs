@@ -113,7 +113,7 @@ public class GameStage10:BaseGameManager
     //スティック切り替え
     public void OnStick()
     {
-        AudioObject a = AudioController.Play("Btn");
+        AudioController.Play("Btn");
         upsticks[0].IsActive = !upsticks[0].IsActive;
         upsticks[1].IsActive = !upsticks[0].IsActive;
 
@@ -173,7 +173,7 @@ public class GameStage10:BaseGameManager
 
             if (!Session.GetBoolean("ブロック正解", false))
                 return;
-            AudioObject a = AudioController.Play("Btn");
+            AudioController.Play("Btn");
             GetItem.ItemUsed("ブロック(アイテム)");
             tenkeys.ForEach((block) =>
             {

@@ -158,8 +158,7 @@ public class GameStage12 : BaseGameManager
     {
         if (!Session.GetBoolean("ワイン(アイテム)", false))
         {
-            string upInd = "テーブルグラスアップ" + (index + 1);
-            GetUpScreen.Show(upInd);
+            GetUpScreen.Show("テーブルグラスアップ" + (index + 1));
         }
         else
         {

@@ -194,7 +194,7 @@ public class GameStage13 : BaseGameManager {
     /// </summary>
     public void OnTVRimocon() {
 
-        GetItem.ItemUsedToFrame(new string[] { "TVリモコン(アイテム)" });
+        GetItem.ItemUsedToFrame("TVリモコン(アイテム)");
 
         if (!Session.GetBoolean("TVつけた")) {
 

@@ -24,14 +24,14 @@ public class GameStage23 : BaseGameManager
     {
         yield return StartCoroutine(base.IInit());
 
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{1}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{9}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{7}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{3}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{5}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{6}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{8}"));
-        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", $"{4}"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "1"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "9"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "7"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "3"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "5"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "6"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "8"));
+        dartsbords.Add(GetUpScreen.GetUpObjEvent("ダーツボード", "4"));
 
         dartsbord_open = GetUpScreen.GetUpObjEvent("ダーツボード", "鍵有り");
         bgdartsbord_open = GetBgObj.GetBgObjEvent("04", "ダーツボード(開)");

@@ -124,7 +124,7 @@ public class GameStage24 : BaseGameManager
 
     private void TenKeyPushReceiver(List<int> pushedkey)
     {
-        if (!pushedkey.ListEqual<int>(answers)) {
+        if (!pushedkey.ListEqual(answers)) {
             tenkey.TenkeyErr();
         }
         else {

@@ -60,7 +60,7 @@ public class GlassDial : MonoBehaviour
             -270.0f,
             -308.0f,
         };
-        tapcounts = new List<int> { 0, 0, 0, 0 }; ;
+        tapcounts = new List<int> { 0, 0, 0, 0 };
     }
 
     public void Init(PushedKeyCheck _event)

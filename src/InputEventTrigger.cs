@@ -54,7 +54,7 @@ public class InputEventTrigger : MonoBehaviour {
 
 		bgcamera = manager.GetCameraCon.GetBgCamera;
 		upcamera = manager.GetCameraCon.GetUpCamera;
-		ui_camera = (manager.GetUIManager.GetUICamera).cachedCamera;
+		ui_camera = manager.GetUIManager.GetUICamera.cachedCamera;
 
 		if (tapeffectactive == TapEffectActive.ON) {
 			if (gameObject.GetComponent<ObjectPool> () == null)

@@ -75,8 +75,7 @@ public class ToggleTenkey : MonoBehaviour
 
         pushkeys[keyid - 1] = pushkeys[keyid - 1] != 0 ? 0 : 1;
 
-        var tempcolor = pushkeys[keyid - 1] != 0 ? pressedcolor : Color.white;
-        keys[keyid - 1].material.color = tempcolor;
+        keys[keyid - 1].material.color = pushkeys[keyid - 1] != 0 ? pressedcolor : Color.white;
 
 		//正誤判定をするイベントに飛ばす.
 		if (this.pushedkey_delegate != null)

@@ -15,7 +15,7 @@ namespace GameExtention {
 
 		public void ProgressUpdate(int count, int maxcount) {
 
-			float _per = (float)count / (float)Mathf.Max(maxcount - 1, 1);
+			float _per = (float)count / Mathf.Max(maxcount - 1, 1);
 			if(progresslabel != null) {
 				progresslabel.text = _per.ToString("0.00%");
 			}

@@ -230,16 +230,12 @@ namespace TenkeyBase
 			}
 
 			//ランプの切り替え.
-			tenkeyinfos[((int)index)].SetActive(isactive);
+			tenkeyinfos[(int)index].SetActive(isactive);
 
 			//ランプがついた時のサウンドを鳴らす.
 			if (isactive)
 			{
-				System.Func<int, string> sound = (num) =>
-				{
-					return (TenkeySystemInfo)num == TenkeySystemInfo.Err ? "Tenkey_Error" : "Tenkey_Open";
-				};
-				AudioController.Play(sound(((int)index)));
+				AudioController.Play(index == TenkeySystemInfo.Err ? "Tenkey_Error" : "Tenkey_Open");
 
 				//セーフ領域表示されたら、テンキーの当たり判定を切る.
 				if (index == TenkeySystemInfo.Success)

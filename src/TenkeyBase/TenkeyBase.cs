@@ -278,11 +278,11 @@ namespace TenkeyBase
 
         protected override IEnumerator ITenkeyErrActive() {
             displays.ForEach(delegate(UI2DSprite display) {
-                ((UIBasicSprite)display).SetActive(false);
+                display.SetActive(false);
             });
             yield return StartCoroutine(base.ITenkeyErrActive());
             displays.ForEach(delegate(UI2DSprite display) {
-                ((UIBasicSprite)display).SetActive(true);
+                display.SetActive(true);
             });
         }
 
@@ -290,7 +290,7 @@ namespace TenkeyBase
             base.OnEnable();
             if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
                 displays.ForEach(delegate(UI2DSprite display) {
-                    ((UIBasicSprite)display).SetActive(true);
+                    display.SetActive(true);
                 });
             }
         }
@@ -298,7 +298,7 @@ namespace TenkeyBase
         public override void SetLampActive(TenkeySystemInfo index, bool isactive) {
             base.SetLampActive(index, isactive);
             displays.ForEach(delegate(UI2DSprite display) {
-                ((UIBasicSprite)display).SetActive(false);
+                display.SetActive(false);
             });
         }
 	}

@@ -50,7 +50,7 @@ namespace UI
 
 		[SerializeField] ArrowObj left = null;
 		[SerializeField] ArrowObj right = null;
-		[SerializeField] ButtonObj upclose = default(ButtonObj);
+		[SerializeField] ButtonObj upclose = null;
 		[SerializeField] ButtonObj bgupclose = null;
 		[SerializeField] UIJoyStick joystick;
 

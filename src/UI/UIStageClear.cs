@@ -45,7 +45,7 @@ namespace UI
 		{
 			ActTransmission.PostData post = new ActTransmission.PostData("clearstage", stageid);
 
-			StartCoroutine(ActTransmission.DataTransmission.LogToServer(false, new []{post}));
+			StartCoroutine(ActTransmission.DataTransmission.LogToServer(false, post));
 			
 			// 解放
 			string unlockkey = PublicMethod.StringBuild("ステージ", (stageid + 1), "_解放");
