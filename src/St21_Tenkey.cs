@@ -120,7 +120,7 @@ public class St21_Tenkey : Tenkey2DBase
     {
         base.OnEnable();
 
-        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[1].activeSelf)
+        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf)
         {
             displays.ForEach((display) => display.SetActive(true));
         }

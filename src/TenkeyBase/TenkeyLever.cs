@@ -141,7 +141,7 @@ namespace TenkeyBase
 		/// </summary>
 		protected virtual void OnEnable()
 		{
-			if (tenkeyinfos.Count < 2 || !tenkeyinfos[1].activeSelf)
+			if (tenkeyinfos.Count < 2 || !tenkeyinfos[(int)TenkeySystemInfo.Success].activeSelf)
 			{
 				SetLampActive(TenkeySystemInfo.Err, false);
 				SetColl2DEnable(true);
