@@ -195,7 +195,6 @@ public class BaseGameManager : Singleton<BaseGameManager>
         }
     }
 
-    #region BaseGameManagerMonoBehaviour
     /// <summary>
     /// ゲーム初期化
     /// </summary>
@@ -247,9 +246,7 @@ public class BaseGameManager : Singleton<BaseGameManager>
     protected virtual void ItemUpEvent(string itemuptag)
     {
     }
-    #endregion
 
-    #region BaseGameManagerClassStructure
     /// <summary>
     /// アップ基本ウィンドウを閉じる
     /// </summary>
@@ -325,5 +322,4 @@ public class BaseGameManager : Singleton<BaseGameManager>
         if (GetObjReference != null)
             GetObjReference.UpAllClose(upobjtag);
     }
-    #endregion
 }

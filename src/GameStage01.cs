@@ -11,12 +11,9 @@ using UI;
 /// </summary>
 public class GameStage01 : BaseGameManager
 {
-    #region GameStage01ClassVariable
     // ドアの鍵
     List<UpObjEvent> updoorkeys = new List<UpObjEvent>();
-    #endregion
 
-    #region GameStage01MonoBehaviour
     protected override IEnumerator IInit()
     {
         yield return StartCoroutine(base.IInit());
@@ -67,6 +64,5 @@ public class GameStage01 : BaseGameManager
     {
         GetUpScreen.Show("グラス");
     }
-    #endregion
 
 }

@@ -10,7 +10,6 @@ using UI;
 /// </summary>
 public class GameStage02 : BaseGameManager
 {
-    #region GameStage02
     //ドアの鍵
     List<UpObjEvent> updoorkeys = new List<UpObjEvent>();
 
@@ -25,9 +24,7 @@ public class GameStage02 : BaseGameManager
 
     //ノブをセットしたかどうか
     bool issetknob;
-    #endregion
 
-    #region BaseGameManagerMonoBehaviour
     protected override IEnumerator IInit()
     {
         yield return StartCoroutine(base.IInit());
@@ -64,9 +61,7 @@ public class GameStage02 : BaseGameManager
     {
         yield return StartCoroutine(base.IFadeEnd());
     }
-    #endregion
 
-    #region GameStage02Class
     /// <summary>
     /// ドアの鍵を手に入れる
     /// </summary>
@@ -173,5 +168,4 @@ public class GameStage02 : BaseGameManager
         upitemknobs[1].IsActive = false;
         GetItem.ItemTexChange("St2_Item_Knob_02", "ノブ(アイテム)");
     }
-    #endregion
 }

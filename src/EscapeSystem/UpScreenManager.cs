@@ -636,7 +636,6 @@ namespace EscapeSystem
                 UpAllCloseEvent(alluporder.upobjtag);
         }
 
-        #region UpScreenManagerEditorStructure
         /// <summary>
         /// プレハブ管理クラス
         /// </summary>
@@ -710,6 +709,5 @@ namespace EscapeSystem
                 [HideInInspector, SerializeField] public List<EventDelegate> movedevent = new List<EventDelegate>();
             }
         }
-        #endregion
     }
 }
