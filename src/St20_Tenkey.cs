@@ -82,7 +82,7 @@ public class St20_Tenkey : Tenkey2DBase
     {
         base.OnEnable();
 
-        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf)
+        if (!IsSuccessLamp)
         {
             display_label.SetActive(true);
         }

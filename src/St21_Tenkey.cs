@@ -120,7 +120,7 @@ public class St21_Tenkey : Tenkey2DBase
     {
         base.OnEnable();
 
-        if (tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf)
+        if (!IsSuccessLamp)
         {
             displays.ForEach((display) => display.SetActive(true));
         }

@@ -47,7 +47,7 @@ namespace TenkeyBase
 
         protected override void OnEnable() {
             base.OnEnable();
-            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) display_label.SetActive(true);
+            if(!IsSuccessLamp) display_label.SetActive(true);
         }
 
         public override void SetLampActive(TenkeySystemInfo index, bool isactive) {
@@ -161,6 +161,13 @@ namespace TenkeyBase
 		}
 
         /// <summary>
+        /// 成功ランプがついているか (ランプが2つ無ければ false)
+        /// </summary>
+        protected bool IsSuccessLamp {
+            get { return tenkeysysteminfo.Count >= 2 && tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf; }
+        }
+
+        /// <summary>
         /// コライダーのオン・オフ
         /// </summary>
         /// <param name="isenable">フラグ</param>
@@ -171,7 +178,7 @@ namespace TenkeyBase
         }
 
         protected virtual void OnEnable() {
-            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
+            if(!IsSuccessLamp) {
                 SetLampActive(TenkeySystemInfo.Err, false);
                 SetColl2DEnable(true);
             }
@@ -288,7 +295,7 @@ namespace TenkeyBase
 
         protected override void OnEnable() {
             base.OnEnable();
-            if(tenkeysysteminfo.Count < 2 || !tenkeysysteminfo[(int)TenkeySystemInfo.Success].activeSelf) {
+            if(!IsSuccessLamp) {
                 displays.ForEach(delegate(UI2DSprite display) {
                     display.SetActive(true);
                 });
